@@ -1,0 +1,14 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class SDK_Init
+{
+    public static void SDKInit(Canvas _canvas)
+    {
+        EVVANOR.Instance.Init(_canvas);
+        // Interstitial wait time is 360, in whatever unit AdManager expects.
+        AdManager.Instance.SetInterstitialAdWaitTime(360);
+
+        GameAnalysis.Init();
+    }
+}

@@ -1,0 +1,4 @@
+using DG.Tweening;
+using Norvario.SDK;
+using UnityEngine;
+using UnityEngine.UI;
