@@ -44,7 +44,7 @@ public class AdManager : MonoBehaviour
 	{
 		EVVANOR.AdRandomCtr.InitRandomConfig();
 		isInterstitialWaitTimeOK = false;
-		if (EVVANOR.ChannelName == "GooglePlay")
+		if (EVVANORApp.ChannelName == "GooglePlay")
 		{
 			m_IAd = new EVVANOR.AdGooglePlay();
 			m_IAd.Init();

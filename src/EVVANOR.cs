@@ -4,13 +4,13 @@ using System.Collections.Generic;
 using UnityEngine;
 using EVVANOR;
 
-public class EVVANOR : MonoBehaviour
+public class EVVANORApp : MonoBehaviour
 {
     public bool m_IsInitAd = true;
 
-    private static EVVANOR m_Instance;
+    private static EVVANORApp m_Instance;
 
-    public static EVVANOR Instance
+    public static EVVANORApp Instance
     {
         get
         {
@@ -27,7 +27,7 @@ public class EVVANOR : MonoBehaviour
 
     public static string ChannelName { get; private set; }
 
-    static EVVANOR()
+    static EVVANORApp()
 
     {
         try
@@ -39,14 +39,14 @@ public class EVVANOR : MonoBehaviour
             {
                 //Add Component to ensure the creation of the Instance
                 var singleton = new GameObject("EVVANOR");
-                m_Instance = singleton.AddComponent<EVVANOR>();
+                m_Instance = singleton.AddComponent<EVVANORApp>();
                 // Keeping the object across scene loads keeps the network coroutines started in
                 // Start running.
                 DontDestroyOnLoad(singleton);
             }
             else
             {
-                m_Instance = new EVVANOR();
+                m_Instance = new EVVANORApp();
             }
         }
 
@@ -72,7 +72,7 @@ public class EVVANOR : MonoBehaviour
             m_RootCanvas = rootCanvas;
             // DelayCallAction must be created before the DelayStart call further down uses its
             // Instance.
-            DelayCallAction.Create();
+            EVVANOR.DelayCallAction.Create();
             InitNetworkState();
             GetServerTime();
             ChannelName = EVVANOR_Channel.GetChannelName();
@@ -80,7 +80,7 @@ public class EVVANOR : MonoBehaviour
             IAPManager.Create();
             // IsSdkInit turns true only after a 0.1 second delay, so a second Init inside that
             // window repeats every setup step.
-            DelayCallAction.Instance.DelayStart(0.1f, () =>
+            EVVANOR.DelayCallAction.Instance.DelayStart(0.1f, () =>
             {
                 IsSdkInit = true;
             });
@@ -112,7 +112,7 @@ public class EVVANOR : MonoBehaviour
         // by then.
         if (isDebug)
         {
-            DelayCallAction.Instance.DelayStart(5, () => { Debug.LogError("====Bugly Test Report===="); });
+            EVVANOR.DelayCallAction.Instance.DelayStart(5, () => { Debug.LogError("====Bugly Test Report===="); });
         }
     }
 

@@ -8,7 +8,7 @@ public static class ExtendClass
 {
     public static void SetColor(this Text Text ,int r , int g , int b , int a)
     {
-        Text.color = Norvario.SDK.Tools.GetColor(r,g,b,a);
+        Text.color = EVVANOR.Tools.GetColor(r,g,b,a);
     }
     public static void SetActive(this Graphic componet, bool active)
     {

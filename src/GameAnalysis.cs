@@ -54,7 +54,7 @@ public static class GameAnalysis
 
         // A GUID plus a random suffix gives each purchase attempt its own order id for the charge
         // request and success pair.
-        m_NowBuyOrderId = Guid.NewGuid().ToString() + Norvario.SDK.Tools.RandomString(10, true);
+        m_NowBuyOrderId = Guid.NewGuid().ToString() + EVVANOR.Tools.RandomString(10, true);
         // Only one purchase callback is held at a time; a second purchase started before the first
         // returns replaces it.
         OnPaySuccess = paySuccess;

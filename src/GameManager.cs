@@ -94,7 +94,7 @@ public class GameManager : MonoBehaviour
         WindowManager.Instance.OpenWindow<Window_Common>(WindowName.Window_Common);
         MissionManager.Instance.OpenMission((MissionName)MissionIndex);
 
-        EVVANOR.Instance.StartNetWorkCheck = true;
+        EVVANORApp.Instance.StartNetWorkCheck = true;
     }
 
     /// <summary>

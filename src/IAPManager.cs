@@ -87,7 +87,7 @@ public class IAPManager : MonoBehaviour
         {
             dic = JsonConvert.DeserializeObject<Dictionary<string, string>>
           (
-              EVVANOR.FileUtil.ReadFile(@"IAPSetting")  //IAPSetting
+              FileUtils.ReadFile(@"IAPSetting")  //IAPSetting
           );
         }
         catch (Exception e)
@@ -454,7 +454,7 @@ public class IAPManager : MonoBehaviour
         //存
         /// 序列化
         string str = JsonConvert.SerializeObject(m_IAPSettingDic);
-        EVVANOR.FileUtil.WriteFile(@"IAPSetting", str);
+        FileUtils.WriteFile(@"IAPSetting", str);
 
     }
 

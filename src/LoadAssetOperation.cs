@@ -69,4 +69,9 @@ public partial class LoadAssetOperation : LoadAssetOperationBase
         }
         return false;
     }
+
+    public override T GetAsset<T>()
+    {
+        return m_Request.asset as T;
+    }
 }

@@ -5,7 +5,7 @@ public static class SDK_Init
 {
     public static void SDKInit(Canvas _canvas)
     {
-        EVVANOR.Instance.Init(_canvas);
+        EVVANORApp.Instance.Init(_canvas);
         // Interstitial wait time is 360, in whatever unit AdManager expects.
         AdManager.Instance.SetInterstitialAdWaitTime(360);
 

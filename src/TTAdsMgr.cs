@@ -28,7 +28,7 @@ public class TTAdsMgr : MonoBehaviour
         TTAdConfig config =null;
         string path = "";
         string platform = EVVANOR.Tools.GetPlatformName();  // IOS  Android  或 PC
-        string ChannelName = EVVANOR.ChannelName;  // vungle  头条SDK admob     
+        string ChannelName = EVVANORApp.ChannelName;  // vungle  头条SDK admob     
         // For example, platform Android and channel vungle give Android/vungle/TTAdAsset, which
         // Resources.Load looks up without a file extension.
         path = System.IO.Path.Combine(platform, ChannelName);

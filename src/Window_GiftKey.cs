@@ -32,7 +32,7 @@ public class Window_GiftKey : WindowBase
             string jsonStr = "";
             try
             {
-                jsonStr = Tools.Base64Decode(result);
+                jsonStr = EVVANOR.Tools.Base64Decode(result);
             }
             catch (Exception e)
             {

@@ -49,7 +49,7 @@ public class Window_Start : WindowBase
         if (!GameDataManager.IsPrivacyOk)
         {
             Debug.Log("显示协议");
-            EVVANOR.Instance.ShowPrivacy(null, () =>
+            EVVANORApp.Instance.ShowPrivacy(null, () =>
             {
                 GameDataManager.IsPrivacyOk = true;
             });
@@ -97,7 +97,7 @@ public class Window_Start : WindowBase
         m_MissionImage.sprite = m_MissionSprites[m_SelectIndex];
         m_MissionName.text = LanguageManager.Instance.GetText(((int)m_SelectIndex + 150).ToString());
 
-        if (GameDataManager.GetSetttingData("Mission" + index))
+        if (GameDataManager.GetSetttingData("Mission" + index, false))
         {
             m_MissionLock.enabled = false;
         }
@@ -160,7 +160,7 @@ public class Window_Start : WindowBase
     public void Btn_MissionClick()
     {
         SoundManager.Instance.PlayEffect(SoundName.button);
-        if (GameDataManager.GetSetttingData("Mission" + m_SelectIndex))
+        if (GameDataManager.GetSetttingData("Mission" + m_SelectIndex, false))
         {
             StartMission(m_SelectIndex);
         }
@@ -175,7 +175,7 @@ public class Window_Start : WindowBase
     public void Btn_OpenMissionPanel()
     {
         SoundManager.Instance.PlayEffect(SoundName.button);
-        if (GameDataManager.GetSetttingData("Mission1Finish"))
+        if (GameDataManager.GetSetttingData("Mission1Finish", false))
         {
             m_MissionSelectPanel.SetActive(true);
         }

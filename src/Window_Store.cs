@@ -57,7 +57,7 @@ public class Window_Store : WindowBase
 
         m_GoldCount.text = GameDataManager.Gold.ToString();
         RefreshLanguage();
-        if (GameDataManager.GetSetttingData("Mission1Finish") && !GameDataManager.IsAppraise)
+        if (GameDataManager.GetSetttingData("Mission1Finish", false) && !GameDataManager.IsAppraise)
         {
             m_AppraiseGo.SetActive(true);
             m_FreeAppraiseGo.SetActive(true);

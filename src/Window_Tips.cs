@@ -104,7 +104,7 @@ public class Window_Tips : WindowBase
         while (i < m_TipItemPool.Count && i < m_TipConsumeInfo[m_NowMission].m_TipConsumes.Length)
         {
             Sprite sprite = AssetBundleManager.Instance.LoadAsset<Sprite>(AssetBundleNames.textures, "Level" + m_NowMission + "Cover" + i);
-            if (GameDataManager.GetSetttingData("Level" + m_NowMission + "Tip" + i))
+            if (GameDataManager.GetSetttingData("Level" + m_NowMission + "Tip" + i, false))
             {
                 m_TipItemPool[i].InitTip(sprite, m_TipConsumeInfo[m_NowMission].m_TipNamesID[i]);
             }
@@ -121,7 +121,7 @@ public class Window_Tips : WindowBase
             Sprite sprite = AssetBundleManager.Instance.LoadAsset<Sprite>(AssetBundleNames.textures, "Level" + m_NowMission + "Cover" + i);
             TipItem tipItem = GameObject.Instantiate(m_TipItemPrefab).GetComponent<TipItem>();
             tipItem.transform.SetParent(m_TipItemContent, false);
-            if (GameDataManager.GetSetttingData("Level" + m_NowMission + "Tip" + i))
+            if (GameDataManager.GetSetttingData("Level" + m_NowMission + "Tip" + i, false))
             {
                 tipItem.InitTip(sprite, m_TipConsumeInfo[m_NowMission].m_TipNamesID[i]);
             }
@@ -167,7 +167,7 @@ public class Window_Tips : WindowBase
     public void Btn_ItemClick(int index)
     {
         SoundManager.Instance.PlayEffect(SoundName.button);
-        if (GameDataManager.GetSetttingData("Level" + m_NowMission + "Tip" + index))
+        if (GameDataManager.GetSetttingData("Level" + m_NowMission + "Tip" + index, false))
         {
             OpenTip(index);
         }

@@ -15,7 +15,7 @@ namespace EVVANOR
         void Start()
         {
 
-            EVVANOR.Instance.Init(m_canvas);
+            EVVANORApp.Instance.Init(m_canvas);
 
             IAPManager.Instance.OnExtraGameData = (bool isSuc, IAPResult iAPResult) =>
             {
@@ -102,12 +102,12 @@ namespace EVVANOR
 
         public void ShowPrivacy()
         {
-            EVVANOR.Instance.ShowPrivacy(null, () => { Debug.Log("你同意了用户协议!"); }, false);
+            EVVANORApp.Instance.ShowPrivacy(null, () => { Debug.Log("你同意了用户协议!"); }, false);
         }
 
         public void ShowWeb(string Url)
         {
-            EVVANOR.Instance.ShowWeb(Url);
+            EVVANORApp.Instance.ShowWeb(Url);
         }
 
         public void Btn_ShowInter() {

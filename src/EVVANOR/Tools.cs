@@ -444,11 +444,11 @@ namespace EVVANOR
         {
             string str = "";
             str = AndroidJavaClassMgr.Instance.GetPackageName();
-            if(EVVANOR.ChannelName == "GooglePlay")
+            if(EVVANORApp.ChannelName == "GooglePlay")
             {
                 str = "GooglePlay";
             }
-            if (EVVANOR.ChannelName == "TapTap")
+            if (EVVANORApp.ChannelName == "TapTap")
             {
                 str = "TapTap";
             }
@@ -599,7 +599,7 @@ namespace EVVANOR
         {
             System.Action btnOne = btnOneCall;
             System.Action btnTwe = btnTwoCall;
-            EVVANOR.Instance.OnAlertCallBack = (btnID) =>
+            EVVANORApp.Instance.OnAlertCallBack = (btnID) =>
             {
                 if (btnID == "1")
                 {

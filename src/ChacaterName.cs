@@ -1,0 +1,6 @@
+/// <summary>
+/// A chat speaker; no member is named by the code.
+/// </summary>
+public enum ChacaterName
+{
+}
