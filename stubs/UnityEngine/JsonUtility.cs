@@ -37,8 +37,12 @@ namespace UnityEngine
             {
                 var members = new System.Collections.Generic.List<MemberInfo>();
                 for (Type t = objectType; t != null && t != typeof(object); t = t.BaseType)
+                {
+                    var own = new System.Collections.Generic.List<MemberInfo>();
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        if (!f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), false))) members.Insert(0, f);
+                        if (!f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), false))) own.Add(f);
+                    members.InsertRange(0, own);
+                }
                 return members;
             }
 
