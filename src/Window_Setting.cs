@@ -141,11 +141,11 @@ public class Window_Setting : WindowBase
 
     public void Btn_Privacy()
     {
-        EVVANORApp.Instance.ShowPrivacyWeb("http://gamestudio.example/terms_cn.html");
+        EVVANORApp.Instance.ShowPrivacyWeb("http://gamestudio.example/privacy_cn.html");
     }
     public void Btn_Terms()
     {
-        EVVANORApp.Instance.ShowPrivacyWeb("http://gamestudio.example/privacy_cn.html");
+        EVVANORApp.Instance.ShowPrivacyWeb("http://gamestudio.example/terms_cn.html");
     }
 
     public void HomeShow()
