@@ -11,7 +11,7 @@ using UnityEngine;
 public class AiBei_IAP : MonoBehaviour
 {
     /// <summary>
-    /// onPaySuccess is never assigned in the shown code, so the result handlers only log.
+    /// Set by BuyProduct; the result handlers call it and log.
     /// </summary>
     private static Action<bool, string> onPaySuccess;
 
@@ -56,7 +56,9 @@ public class AiBei_IAP : MonoBehaviour
 
     public static void BuyProduct(int productID, Action<bool, string> paySuccess)
     {
-        // Only the product ID is stored; the paySuccess callback is dropped.
+        // The result comes back to onPayResultSuccess/onPayResultFail, which hand it to paySuccess.
         m_productID = productID;
+        onPaySuccess = paySuccess;
+        AiBei_IAP_Android.startPayAiBeiIAP(productID);
     }
 }

@@ -248,12 +248,16 @@ public class SdkTests
     }
 
     [Fact]
-    public void TheAiBeiPayTestStartsTheAiBeiReceiver()
+    public void TheAiBeiPayTestPaysThroughTheAiBeiSdkWhichAnswersUnpaid()
     {
         var go = new GameObject("AiBeiTest");
         go.AddComponent<AiBeiIAPTest>();
         Play.Run(0.1f);
-        Assert.NotNull(GameObject.Find("AiBeiIAP").GetComponent<AiBei_IAP>());
+        bool? paid = null;
+        // What the test panel's "payTest" button does.
+        AiBei_IAP.BuyProduct(1, (suc, result) => paid = suc);
+        Play.Run(0.1f);
+        Assert.False(paid);
         UnityEngine.Object.Destroy(go);
         Play.Run(0.1f);
     }
