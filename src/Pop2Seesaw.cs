@@ -143,8 +143,8 @@ public class Pop2Seesaw : PopBase
         // being clickable only for placed plates.
         int i = GameDataManager.GetMissionData("SetM2Plate" + index,-1);
         m_SetedPlates[i].Remove(index);
-        // Saving an empty string is expected to read back as the -1 default.
-        GameDataManager.SaveMissionData("SetM2Plate" + index, string.Empty);
+        // -1 reads back as not placed.
+        GameDataManager.SaveMissionData("SetM2Plate" + index, "-1");
 
         int leftPlatesWeight = 0;
         int rightPlatesWeight = 0;

@@ -52,6 +52,8 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
+            // Every object carries its RectTransform already (Unity turns the Transform into it).
+            if (typeof(Transform).IsAssignableFrom(type)) return transform;
             var c = (Component)Activator.CreateInstance(type, true);
             Attach(c);
             if (!m_IsAsset && activeInHierarchy && c is MonoBehaviour mb) Engine.Enable(mb);
