@@ -72,7 +72,7 @@ public class LockRockerBase : LockBase
         if (correct)
         {
             //順序正確 移動完成後解鎖
-            moveTween.OnComplete(() => LockOpen());
+            moveTween.OnComplete(() => { LockOpen(); OpenInit(); });
         }
         else
         {

@@ -8,8 +8,6 @@ using Xunit;
 [Collection("Game")]
 public class PuzzleTests
 {
-    static void Out(string s) { System.IO.File.AppendAllText("/tmp/w6/out.txt", s + "\n"); }
-
     /// <summary>The paragraph the chat window shows, or null when it is closed.</summary>
     static string Chat()
     {
@@ -41,26 +39,22 @@ public class PuzzleTests
     /// <summary>Gives the item and touches its bag slot.</summary>
     static void Use(string item) { Play.Give(item); Play.Select(item); }
 
-    /// <summary>Mission 1 with the box opened from the bag and its three slices placed.</summary>
-    static M1Box BoxWithSlices()
+    /// <summary>Mission 1 with the box opened from its bag item.</summary>
+    static M1Box Box()
     {
         Play.StartMission<Mission1>(0);
         Use("M1Box");
-        var box = MissionManager.Instance.m_MissionNow.transform.Find("M1Box").GetComponent<M1Box>();
-        Use("M1TurnipSlice");
-        for (int i = 0; i < 3; i++) box.Btn_TriggerClick(i);
-        return box;
+        return MissionManager.Instance.m_MissionNow.transform.Find("M1Box").GetComponent<M1Box>();
     }
 
     [Fact]
     public void M1BoxTakesTheThreeStonesThenShowsTheDoorArrow()
     {
         Play.Reset();
-        var mission = Play.StartMission<Mission1>(0);
+        var box = Box();
+        var mission = (Mission1)MissionManager.Instance.m_MissionNow;
         GameDataManager.SaveOperationData("OpenM1Door");
         mission.m_NextMissionCursor.InVisiable();
-        Use("M1Box");
-        var box = mission.transform.Find("M1Box").GetComponent<M1Box>();
         Assert.True(box.gameObject.activeSelf);
         Use("M1Knife");
         box.Btn_SetStone();
@@ -83,9 +77,7 @@ public class PuzzleTests
     public void M1BoxTurnipCodeOpensOn312AndAskForASliceWithout()
     {
         Play.Reset();
-        Play.StartMission<Mission1>(0);
-        Use("M1Box");
-        var box = MissionManager.Instance.m_MissionNow.transform.Find("M1Box").GetComponent<M1Box>();
+        var box = Box();
         box.Btn_TriggerClick(0);
         Assert.Equal("Something should go here.", Top);
         Assert.False(Saved("SetM1TurnipSlice0"));
@@ -113,7 +105,9 @@ public class PuzzleTests
     public void M1BoxSkipCostsItsGoldAndOpensTheBox()
     {
         Play.Reset();
-        BoxWithSlices();
+        var box = Box();
+        Use("M1TurnipSlice");
+        for (int i = 0; i < 3; i++) box.Btn_TriggerClick(i);
         Assert.Equal("x3", Play.Common.m_SkipNumText.text);
         GameDataManager.Gold = 2;
         Play.Common.Btn_Skip();
@@ -444,7 +438,7 @@ public class PuzzleTests
     }
 
     /// <summary>A drag as the event system sends it: begin, moves with their deltas, end.</summary>
-    static void Drag(DragBase target, float dx, float dy, int steps = 3)
+    static void Drag(DragBase target, float dx, float dy, int steps = 2)
     {
         target.OnBeginDrag(Play.Drag(0, 0));
         for (int i = 0; i < steps; i++) target.OnDrag(Play.Drag(dx / steps, dy / steps));
@@ -549,6 +543,7 @@ public class PuzzleTests
         Move(tower, 1, 2);
         Assert.True(Saved("OpenHanoi"));
         Assert.Equal(0, tower.m_Parts[0].transform.GetSiblingIndex());
+        Assert.All(tower.m_Parts, d => Assert.False(Draggable(d)));
     }
 
     [Fact]
@@ -566,5 +561,218 @@ public class PuzzleTests
         Assert.Equal(2, tower.m_Parts[0].m_ColIndex);
         Move(tower, 2, 1);
         Assert.Equal(1, tower.m_Parts[1].m_ColIndex);
+    }
+
+    static RockerPart Rocker()
+    {
+        Play.StartMission<Mission3>(3);
+        var lockRocker = Pop<LockRockerBase>("PopRocker", p =>
+        {
+            p.m_OpreationName = "OpenRocker";
+            p.m_Key = new[] { 5, 2, 1 };
+            p.m_Rockers = new[] { Play.Part<Image>(p, "Rocker").gameObject.AddComponent<RockerPart>() };
+            p.m_Rockers[0].m_Lock = p;
+        });
+        return lockRocker.m_Rockers[0];
+    }
+
+    static Vector2 At(RockerPart rocker) { return rocker.GetComponent<RectTransform>().anchoredPosition; }
+
+    [Fact]
+    public void RockerMovesOneCellADragAndTheKeySequenceOpensTheLock()
+    {
+        Play.Reset();
+        var rocker = Rocker();
+        Drag(rocker, 300, 20);
+        Play.Run(0.5f);
+        Assert.Equal(new Vector2(100, 0), At(rocker));
+        Assert.Equal(2, rocker.m_NowColIndex);
+        Assert.True(rocker.GetComponent<Image>().raycastTarget);
+        Drag(rocker, 0, 60);
+        Play.Run(0.5f);
+        Drag(rocker, -60, 0);
+        Assert.False(Saved("OpenRocker"));
+        Play.Run(0.5f);
+        Assert.Equal(new Vector2(0, 100), At(rocker));
+        Assert.True(Saved("OpenRocker"));
+        Assert.False(rocker.GetComponent<Image>().raycastTarget);
+    }
+
+    [Fact]
+    public void RockerShortDragSettlesBackAndAWrongSequenceResetsIt()
+    {
+        Play.Reset();
+        var rocker = Rocker();
+        Drag(rocker, 10, 0);
+        Play.Run(0.5f);
+        Assert.Equal(Vector2.zero, At(rocker));
+        foreach (var move in new[] { (60, 0), (0, -60), (-60, 0) }) { Drag(rocker, move.Item1, move.Item2); Play.Run(0.5f); }
+        Assert.Equal(Vector2.zero, At(rocker));
+        Assert.Equal(1, rocker.m_NowRowIndex);
+        Assert.True(rocker.GetComponent<Image>().raycastTarget);
+        Assert.False(Saved("OpenRocker"));
+        foreach (var move in new[] { (60, 0), (0, 60), (-60, 0) }) { Drag(rocker, move.Item1, move.Item2); Play.Run(0.5f); }
+        Assert.True(Saved("OpenRocker"));
+    }
+
+    [Fact]
+    public void TheBroomCarriesTheKnifeOnceItReachesIt()
+    {
+        Play.Reset();
+        Play.StartMission<Mission1>(0);
+        var knife = Play.Add<Image>("Knife").rectTransform;
+        knife.anchoredPosition = new Vector2(100, -80);
+        var broom = Play.Add<Image>("Broom").gameObject.AddComponent<DragBroom>();
+        broom.m_KnifeTrans = knife;
+        Play.Run(0.1f);
+        Drag(broom, 0, -40);
+        Play.Run();
+        Assert.Equal(1, broom.GetComponent<Image>().color.a);
+        Drag(broom, 90, -30);
+        Assert.Equal(new Vector2(90, -70), knife.anchoredPosition);
+        Drag(broom, -50, 20);
+        Assert.Equal(new Vector2(40, -50), knife.anchoredPosition);
+        Play.Run();
+        Assert.Equal(0, broom.GetComponent<Image>().color.a);
+    }
+
+    [Fact]
+    public void TheMagnifierDragIsClampedAndMovesTheBigPictureAgainstIt()
+    {
+        Play.Reset();
+        Play.StartMission<Mission3>(3);
+        var lens = Play.Add<MagnifierBase>("Magnifier");
+        lens.m_MaskTrans = Play.Part<RectTransform>(lens, "Mask");
+        lens.m_BigPicTrans = Play.Part<RectTransform>(lens.m_MaskTrans, "BigPic");
+        lens.m_MaskTrans.sizeDelta = new Vector2(200, 200);
+        lens.m_BigPicTrans.sizeDelta = new Vector2(1000, 600);
+        lens.m_PixelRate = new Vector2(2, 2);
+        Play.Run(0.1f);
+        Drag(lens, 300, -50);
+        Assert.Equal(new Vector2(200, -50), lens.GetComponent<RectTransform>().anchoredPosition);
+        Assert.Equal(new Vector2(200, -50), lens.m_MaskTrans.anchoredPosition);
+        Assert.Equal(new Vector2(-400, 100), lens.m_BigPicTrans.anchoredPosition);
+        Drag(lens, -100, -200);
+        Assert.Equal(new Vector2(100, -100), lens.GetComponent<RectTransform>().anchoredPosition);
+    }
+
+    [Fact]
+    public void TheTurnipCutWithTheKnifeGivesASliceAndThePopIsRemoved()
+    {
+        Play.Reset();
+        var mission = Play.StartMission<Mission1>(0);
+        Use("M1Turnip");
+        var turnip = mission.transform.Find("M1Turnip").GetComponent<M1Turnip>();
+        Assert.True(turnip.gameObject.activeSelf);
+        turnip.Btn_TurnipClick();
+        Assert.False(Saved("CutM1Turnip"));
+        Use("M1Knife");
+        turnip.Btn_TurnipClick();
+        Play.Run();
+        Assert.True(Saved("CutM1Turnip"));
+        Assert.True(Play.Bag.HasItem("M1TurnipSlice"));
+        Assert.True(Play.Bag.HasItem("M1Knife"));
+        Assert.True(turnip == null);
+        Play.Select("M1Turnip");
+        Assert.NotSame(turnip, mission.transform.Find("M1Turnip").GetComponent<M1Turnip>());
+    }
+
+    [Fact]
+    public void TheMouseTrapRevealsTheKeyAndTheKeyGoesToTheBag()
+    {
+        Play.Reset();
+        Play.StartMission<Mission1>(0);
+        var hole = Pop<Pop1MouseHole>("Pop1MouseHole", p =>
+        {
+            p.m_SetTrigger = Play.Part<Image>(p, "SetTrigger");
+            p.m_SetMouseTripImage = Play.Part<Image>(p, "Trap");
+            p.m_BrandImage = Play.Part<Image>(p, "Brand");
+            p.m_KeyImage = Play.Part<Image>(p, "Key");
+            p.m_KeyImage.InVisiable(false);
+        });
+        hole.Btn_SetMouseTrip();
+        Assert.Equal("A mouse hole. I need something to catch the mouse.", Top);
+        Use("M1MouseTrap");
+        hole.Btn_SetMouseTrip();
+        Assert.True(Saved("SetM1MouseTrap"));
+        Assert.False(Play.Bag.HasItem("M1MouseTrap"));
+        Assert.False(hole.m_SetTrigger.raycastTarget);
+        Assert.Equal("21", Chat());
+        hole.Btn_Close();
+        Assert.Equal(1, hole.m_KeyImage.color.a);
+        Assert.True(hole.m_KeyImage.raycastTarget);
+        hole.Btn_Open();
+        hole.Btn_GetKey();
+        Play.Run();
+        Assert.True(Play.Bag.HasItem("M1Key"));
+        Assert.True(Saved("GetM1Key"));
+        Assert.Equal(0, hole.m_KeyImage.color.a);
+    }
+
+    [Fact]
+    public void TheBroomGoesUnderTheBedOnlyFromTheBag()
+    {
+        Play.Reset();
+        Play.StartMission<Mission1>(0);
+        var bed = Pop<Pop1BedDown>("Pop1BedDown", p =>
+        {
+            p.m_Trigger = Play.Part<Image>(p, "Trigger");
+            p.m_BroomTrans = Play.Part<RectTransform>(p, "Broom");
+        });
+        bed.Btn_SetBroom();
+        Assert.Equal("I can't reach it.", Top);
+        Use("M1Broom");
+        bed.Btn_SetBroom();
+        Play.Run();
+        Assert.True(Saved("SetM1Broom"));
+        Assert.False(Play.Bag.HasItem("M1Broom"));
+        Assert.Equal(-45, bed.m_BroomTrans.anchoredPosition.y);
+        Assert.False(bed.m_Trigger.raycastTarget);
+    }
+
+    [Fact]
+    public void TheInsectWallLoopsOnlyWhileOpen()
+    {
+        Play.Reset();
+        Play.StartMission<Mission1>(0);
+        var wall = Pop<Pop1InserctWall>("Pop1InserctWall", p => p.m_InserctTrans = Parts<RectTransform>(p, "Insect", 4));
+        Play.Run(0.5f);
+        Assert.Equal(37.5f, wall.m_InserctTrans[1].anchoredPosition.x, 1);
+        wall.Btn_Close();
+        Play.Run(0.5f);
+        Assert.Equal(37.5f, wall.m_InserctTrans[1].anchoredPosition.x, 1);
+        wall.Btn_Open();
+        Play.Run(0.25f);
+        Assert.InRange(wall.m_InserctTrans[1].anchoredPosition.x, 40, 50);
+    }
+
+    /// <summary>A click starts the walk, a click while it plays is ignored, a click after it ends replays it.</summary>
+    static void Replays(System.Action click, RectTransform spider, float t)
+    {
+        click();
+        Play.Run(t);
+        Vector2 walking = spider.anchoredPosition;
+        Assert.NotEqual(Vector2.zero, walking);
+        click();
+        Assert.Equal(walking, spider.anchoredPosition);
+        Play.Run(7);
+        Assert.NotEqual(walking, spider.anchoredPosition);
+        click();
+        Play.Run(t);
+        Assert.Equal(walking.x, spider.anchoredPosition.x, 2);
+        Assert.Equal(walking.y, spider.anchoredPosition.y, 2);
+    }
+
+    [Fact]
+    public void TheSpidersReplayTheirWalkOnlyWhenItIsOver()
+    {
+        Play.Reset();
+        Play.StartMission<Mission5>(4);
+        var s1 = Pop<Pop5Spider1>("Pop5Spider1", p => { p.m_SpiderTrans = Play.Part<RectTransform>(p, "Spider"); p.m_RotateTrans = p.m_SpiderTrans; });
+        Replays(s1.Btn_SpiderClick, s1.m_SpiderTrans, 0.2f);
+        var s2 = Pop<Pop5Spider2>("Pop5Spider2", p => { p.m_SpiderTrans = Play.Part<RectTransform>(p, "Spider"); p.m_RotateTrans = p.m_SpiderTrans; });
+        Replays(s2.Btn_SpiderClick, s2.m_SpiderTrans, 3.2f);
+        var s3 = Pop<Pop5Spider3>("Pop5Spider3", p => p.m_SpiderTrans = Play.Part<RectTransform>(p, "Spider"));
+        Replays(s3.Btn_SpiderClick, s3.m_SpiderTrans, 0.2f);
     }
 }
