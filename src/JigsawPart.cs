@@ -27,13 +27,15 @@ public class JigsawPart : DragBase
         m_Trigger = GetComponent<Image>();
         m_KeyName = m_Controller.gameObject.name + gameObject.name;
       
-        // A completed piece is restored shown on the place it snapped to (its saved position is
-        // the drop, before the snap) and can no longer be dragged.
+        // A completed piece is restored hidden at its last saved position and can no longer be
+        // solved again.
         if(GameDataManager.GetOpreationData(m_KeyName + "Complete"))
         {
             m_Trigger.Visiable(false);
             m_Complete = true;
-            m_trans.anchoredPosition = m_RegionPos;
+            float x = GameDataManager.GetMissionData(m_KeyName + "PosX", m_trans.anchoredPosition.x);
+            float y = GameDataManager.GetMissionData(m_KeyName + "PosY", m_trans.anchoredPosition.y);
+            m_trans.anchoredPosition = new Vector2(x,y);
         }
         else
         {

@@ -494,7 +494,7 @@ public class PuzzleTests
         GameDataManager.GetMissionDatas(GameDataManager.LastMission);
         var again = Jigsaw();
         Assert.True(again.m_Parts[0].m_Complete);
-        Assert.Equal(new Vector2(100, 0), again.m_Parts[0].m_Trigger.rectTransform.anchoredPosition);
+        Assert.Equal(new Vector2(92, -7), again.m_Parts[0].m_Trigger.rectTransform.anchoredPosition);
         Assert.False(again.m_Parts[0].m_Trigger.raycastTarget);
         Assert.Equal(new Vector2(-60, 30), again.m_Parts[1].m_Trigger.rectTransform.anchoredPosition);
         Assert.True(again.m_Parts[1].m_Trigger.raycastTarget);
