@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine.WWW): a real HTTP GET through HttpClient, run on the thread pool and
-// polled on the main thread. The proxy is the http_proxy environment variable (or HTTP_PROXY) as it is when the
-// request is made; without one the request goes direct.
+// polled on the main thread. The constructor waits up to 10 s of real time for it: frames here run faster than real
+// time, and the game times a request out by frame time. The proxy is the http_proxy environment variable (or
+// HTTP_PROXY) as it is when the request is made; without one the request goes direct.
 using System;
 using System.Net;
 using System.Net.Http;
@@ -18,7 +19,7 @@ namespace UnityEngine
         {
             string proxy = Environment.GetEnvironmentVariable("http_proxy");
             if (string.IsNullOrEmpty(proxy)) proxy = Environment.GetEnvironmentVariable("HTTP_PROXY");
-            Task.Run(() => Get(url, proxy));
+            Task.Run(() => Get(url, proxy)).Wait(TimeSpan.FromSeconds(10));
         }
 
         async Task Get(string url, string proxy)
