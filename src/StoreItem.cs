@@ -132,10 +132,10 @@ public class StoreItem : MonoBehaviour
 		} else {
 			int payPrice;
 			int.TryParse (IAPManager.Instance.GetProdectPrice(m_ID), out payPrice);
-			// The price is scaled by 100 before the pay-limit check; for example, 6 becomes 600.
-			TapTapLogin.checkPayLimit (payPrice * 100, delegate(bool flag)
+			// The price goes in yuan (checkPayLimit turns it into fen); flag is true when the limit blocks the payment.
+			TapTapLogin.checkPayLimit (payPrice, delegate(bool flag)
 				{
-					if (flag) {
+					if (!flag) {
 						GameAnalysis.IAPBuyProduct_Analysis (m_ID, delegate (bool isSuss, IAPResult iapItem) {
 							BuyResult (m_ID, isSuss, iapItem);
 							int price;
