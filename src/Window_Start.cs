@@ -206,6 +206,7 @@ public class Window_Start : WindowBase
     {
         bool isOpenSound = GameDataManager.IsOpenSound;
         FileManager.DeleteFile("Setting");
+        FileManager.DeleteFile("GameTips");
         foreach (MissionName missionname in Enum.GetValues(typeof(MissionName)))
         {
             GameDataManager.ClearMissionDatas((int)missionname);
