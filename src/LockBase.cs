@@ -24,6 +24,15 @@ public class LockBase : PopBase {
     }
 
     /// <summary>
+    /// Locks made of draggable parts init them before their own state, which reads them.
+    /// </summary>
+    protected static void InitParts(DragBase[] Parts) {
+        for (int i = 0; i < Parts.Length; i++) {
+            Parts[i].Init();
+        }
+    }
+
+    /// <summary>
     /// Open state: the triggers no longer take clicks. Subclasses show their solved look and then
     /// call this.
     /// </summary>

@@ -13,10 +13,7 @@ public class LockHanoiTowerBase : LockBase
 
     public override void Init(params string[] paramters)
     {
-        for (int i = 0; i < m_Parts.Length; i++)
-        {
-            m_Parts[i].Init();
-        }
+        InitParts(m_Parts);
         base.Init(paramters);
     }
 

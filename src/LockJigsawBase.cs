@@ -14,10 +14,7 @@ public class LockJigsawBase : LockBase
     public override void Init(params string[] paramters)
     {
         // Parts restore their saved place and completion first, so the open state can use them.
-        for (int i = 0; i < m_Parts.Length; i++)
-        {
-            m_Parts[i].Init();
-        }
+        InitParts(m_Parts);
         base.Init(paramters);
     }
 

@@ -18,10 +18,7 @@ public class LockRockerBase : LockBase
     public override void Init(params string[] paramters)
     {
         // Rockers record their start cell first, so the open or closed state can use them.
-        for (int i = 0; i < m_Rockers.Length; i++)
-        {
-            m_Rockers[i].Init();
-        }
+        InitParts(m_Rockers);
         base.Init(paramters);
     }
 

@@ -88,18 +88,7 @@ public class MissionManager
     public void OpenPanel(PanelBase Panel)
     {
         m_PanelStack.Push(Panel);
-        if (Panel.m_IsDrakOpenClose[0])
-        {
-            UIRoot.Instance.ShowBlack(false, () =>
-            {
-                Panel.Open();
-                UIRoot.Instance.HideBlack(false, null);
-            });
-        }
-        else
-        {
-            Panel.Open();
-        }
+        Dark(Panel.m_IsDrakOpenClose[0], Panel.Open);
     }
 
     /// <summary>
@@ -110,18 +99,24 @@ public class MissionManager
         if (m_PanelStack.Count == 0)
             return;
         PanelBase panel = m_PanelStack.Pop();
-        if (panel.m_IsDrakOpenClose[1])
+        Dark(panel.m_IsDrakOpenClose[1], panel.Close);
+    }
+
+    /// <summary>
+    /// Runs Action behind a fade to black when IsDark, else at once.
+    /// </summary>
+    private void Dark(bool IsDark, System.Action Action)
+    {
+        if (!IsDark)
         {
-            UIRoot.Instance.ShowBlack(false, () =>
-            {
-                panel.Close();
-                UIRoot.Instance.HideBlack(false, null);
-            });
+            Action();
+            return;
         }
-        else
+        UIRoot.Instance.ShowBlack(false, () =>
         {
-            panel.Close();
-        }
+            Action();
+            UIRoot.Instance.HideBlack(false, null);
+        });
     }
 
     public void CloseAllPanel()
