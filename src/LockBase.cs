@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Base of the lock pops. Whether the lock is open is the saved operation m_OpreationName: Init
-/// sets the open or the closed state from it, and LockOpen saves it and stops the triggers.
+/// sets the open or the closed state from it, and LockOpen saves it and switches to the open state.
 /// Subclasses judge the triggers and call LockOpen.
 /// </summary>
 public class LockBase : PopBase {
@@ -37,7 +37,12 @@ public class LockBase : PopBase {
     /// call this.
     /// </summary>
     protected virtual void OpenInit() {
-        StopTriggers();
+        if (m_Triggers == null) {
+            return;
+        }
+        for (int i = 0; i < m_Triggers.Length; i++) {
+            m_Triggers[i].raycastTarget = false;
+        }
     }
 
     /// <summary>
@@ -56,21 +61,11 @@ public class LockBase : PopBase {
 
     /// <summary>
     /// Saves the operation at once, so an override can read the flag right after base.LockOpen,
-    /// and stops the triggers. The solved look is already on screen: overrides animate what their
-    /// OpenInit sets at once on a later Init. The mission polls the flag; no mission method is called.
+    /// then shows the open state. The mission polls the flag; no mission method is called.
     /// </summary>
     public virtual void LockOpen() {
         //立即存檔
         GameDataManager.SaveOperationData(m_OpreationName);
-        StopTriggers();
-    }
-
-    private void StopTriggers() {
-        if (m_Triggers == null) {
-            return;
-        }
-        for (int i = 0; i < m_Triggers.Length; i++) {
-            m_Triggers[i].raycastTarget = false;
-        }
+        OpenInit();
     }
 }

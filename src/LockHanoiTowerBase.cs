@@ -74,7 +74,6 @@ public class LockHanoiTowerBase : LockBase
         }
         //全部移到最後一柱 解鎖
         LockOpen();
-        OpenInit();
     }
 
     /// <summary>

@@ -69,7 +69,7 @@ public class LockRockerBase : LockBase
         if (correct)
         {
             //順序正確 移動完成後解鎖
-            moveTween.OnComplete(() => { LockOpen(); OpenInit(); });
+            moveTween.OnComplete(() => LockOpen());
         }
         else
         {

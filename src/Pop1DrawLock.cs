@@ -14,7 +14,7 @@ public class Pop1DrawLock : LockSpriteBase {
 
     public override void LockOpen() {
         base.LockOpen();
-        // Unlocking slides the drawer from its closed place to -134; a later Init puts it at -135.
+        // Unlocking slides the drawer 1 unit, from -135 to -134.
         m_OpenTrans.DOAnchorPosY(-134,0.5f);
     }
 }

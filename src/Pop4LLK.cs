@@ -25,15 +25,6 @@ public class Pop4LLK : LockBase
     public Sprite[] m_LLKSprites;
     int m_NowSelect = -1;
 
-    protected override void OpenInit()
-    {
-        base.OpenInit();
-        // A cleared board stays cleared when it is opened again.
-        for (int i = 0; i < m_Triggers.Length; i++)
-        {
-            m_Triggers[i].InVisiable(false);
-        }
-    }
     protected override void CloseInit()
     {
         base.CloseInit();

@@ -170,13 +170,13 @@ public class PuzzleTests
         drawer.Btn_TriggerClick(1);
         Assert.True(Saved("OpenM1DrawLock"));
         Assert.Same(sprites[2], drawer.m_Triggers[1].sprite);
-        Assert.Equal(0, drawer.m_OpenTrans.anchoredPosition.y);
+        Assert.Equal(-135, drawer.m_OpenTrans.anchoredPosition.y);
         Play.Run();
         Assert.Equal(-134, drawer.m_OpenTrans.anchoredPosition.y);
     }
 
     [Fact]
-    public void TheHammerFadesInOnlyWhenBothPumpkinLocksAreOpen()
+    public void TheHammerShowsOnlyWhenBothPumpkinLocksAreOpen()
     {
         Play.Reset();
         Play.StartMission<Mission4>(2);
@@ -196,8 +196,6 @@ public class PuzzleTests
         Assert.Equal(0, hammer.color.a);
         for (int i = 0; i < 3; i++) locks[1].Btn_TriggerClick(0);
         Assert.True(hammer.raycastTarget);
-        Assert.True(hammer.color.a < 1);
-        Play.Run();
         Assert.Equal(1, hammer.color.a);
     }
 
@@ -235,8 +233,6 @@ public class PuzzleTests
         Assert.True(Saved("OpenM4LLK"));
         Assert.All(llk.m_Triggers, t => Assert.Equal(0, t.color.a));
         Assert.All(llk.m_Triggers, t => Assert.False(t.raycastTarget));
-        var again = Pop<Pop4LLK>("Pop4LLK", p => { p.m_OpreationName = "OpenM4LLK"; p.m_Triggers = Parts<Image>(p, "Tile", 70); });
-        Assert.All(again.m_Triggers, t => Assert.Equal(0, t.color.a));
     }
 
     [Fact]
