@@ -47,8 +47,10 @@ public class GoldTests
         Play.Common.Btn_Help();
         var tip = Play.Window<Window_AlreadyBuyTip>(WindowName.Window_AlreadyBuyTip);
         Assert.Equal("Spend 2 gold for a hint?", tip.firstCcontentText.text);
+        Assert.False(tip.m_TipText.gameObject.activeInHierarchy);
         tip.Btn_FirstPanelBuyTip();
         Assert.Equal(3, GameDataManager.Gold);
+        Assert.False(tip.firstCcontentText.gameObject.activeInHierarchy);
         Assert.Contains("\"1_1\"", FileManager.ReadFile("GameTips"));
         Assert.Equal("Tip1_1", tip.m_TipImage.sprite.name);
         Assert.Equal("Use the broom under the bed to get the knife.", tip.m_TipText.text);
@@ -69,6 +71,7 @@ public class GoldTests
         Play.Common.Btn_Help();
         Play.Window<Window_AlreadyBuyTip>(WindowName.Window_AlreadyBuyTip).Btn_FirstPanelBuyTip();
         Assert.Equal("Not enough gold.", Dialog.m_CWContent.text);
+        Assert.False(Dialog.m_CWYesText.gameObject.activeInHierarchy || Dialog.m_CWNoText.gameObject.activeInHierarchy);
         Assert.False(IsOpen(WindowName.Window_AlreadyBuyTip));
         Assert.Equal(1, GameDataManager.Gold);
         Assert.Empty(TipManager.Instance.GetMissionAreadyBuyTips(1));
@@ -149,6 +152,7 @@ public class GoldTests
         Assert.True(GameDataManager.GetOpreationData("OpenM1Box"));
         Assert.False(box.m_CloseGo.activeSelf);
         Assert.False(Play.Common.m_SkipBtn.activeSelf);
+        Assert.False(Play.Common.m_SkipText.gameObject.activeInHierarchy || Play.Common.m_SkipNumText.gameObject.activeInHierarchy);
         Assert.Contains("OnPurchase 跳过谜题:M1Box 1 3", TalkingDataGA.Records);
     }
 
@@ -174,6 +178,7 @@ public class GoldTests
         Assert.True(IsOpen(WindowName.Window_Store));
         Assert.True(Store.m_GoldGo.activeSelf);
         Assert.False(Store.m_FreeGo.activeSelf);
+        Assert.False(Store.m_BtnAppraiseText.gameObject.activeInHierarchy); // before Mission1Finish
         Assert.Equal("5", Store.m_GoldCount.text);
         Assert.True(Store.m_ProductPromotion.activeSelf);
         Assert.Matches(@"^0[23]:\d\d:\d\d$", Store.m_ProductPromotion.transform.Find("TimeText").GetComponent<Text>().text);
@@ -359,7 +364,7 @@ public class GoldTests
         Store.Btn_CloseWindow();
         GameDataManager.AdCount = 6;
         Play.Start.Btn_Store();
-        Assert.False(Store.m_FreeGoldBtn.activeSelf);
+        Assert.False(Store.m_FreeGoldBtn.activeSelf || Store.m_BtnFreeGoldText.gameObject.activeInHierarchy);
         GameDataManager.AdCount = 21;
         Store.Btn_FreeGold();
         Assert.Equal("You have watched all the ads available.", Dialog.m_CWContent.text);

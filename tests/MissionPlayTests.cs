@@ -67,6 +67,9 @@ public class MissionPlayTests
     public void TheTitleStartsTheFirstMissionOrAnUnlockedOneAfterTheLogin()
     {
         Play.Reset();
+        var title = UnityEngine.Object.Instantiate(AssetBundleManager.Instance.LoadAsset<GameObject>(AssetBundleNames.prefabs, "Window_Start"));
+        Assert.False(title.GetComponent<Window_Start>().m_MissionLock.enabled); // a new title selects a played, unlocked chapter
+        UnityEngine.Object.Destroy(title);
         EVVANORApp.Instance.StartNetWorkCheck = false;
         Play.Start.Btn_OpenMissionPanel();
         Assert.Null(Now);

@@ -78,6 +78,8 @@ public class PuzzleTests
     {
         Play.Reset();
         var box = Box();
+        Assert.False(box.m_OpenGo.activeInHierarchy);
+        Assert.Equal("000", box.m_Texts[0].text + box.m_Texts[1].text + box.m_Texts[2].text);
         box.Btn_TriggerClick(0);
         Assert.Equal("Something should go here.", Top);
         Assert.False(Saved("SetM1TurnipSlice0"));
@@ -602,7 +604,7 @@ public class PuzzleTests
         Drag(rocker, 10, 0);
         Play.Run(0.5f);
         Assert.Equal(Vector2.zero, At(rocker));
-        foreach (var move in new[] { (60, 0), (0, -60), (-60, 0) }) { Drag(rocker, move.Item1, move.Item2); Play.Run(0.5f); }
+        foreach (var move in new[] { (-60, 0), (0, -60), (0, 60) }) { Drag(rocker, move.Item1, move.Item2); Play.Run(0.5f); }
         Assert.Equal(Vector2.zero, At(rocker));
         Assert.Equal(1, rocker.m_NowRowIndex);
         Assert.True(rocker.GetComponent<Image>().raycastTarget);

@@ -16,7 +16,7 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        internal bool m_Enabled = true;
+        [SerializeField] internal bool m_Enabled = true;
 
         public bool enabled
         {
