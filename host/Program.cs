@@ -1,8 +1,12 @@
 // The start: does Unity's part and no more. It creates the scene's one object, a GameObject "GameManager" with
 // GameManager, runs frames at a fixed step, and reads typed commands from standard input, one a line:
 //   <object name> <method> [argument]   calls the method on that active object, as a wired button or UnitySendMessage does
-//   click <object name>                 a touch on that object (OnPointerClick, its Button)
+//   click <object name>                 a touch on that object (OnPointerClick, its Button), else on the OnGUI button of that label
+//   tap                                 a touch on nothing
+//   key <KeyCode>                       presses and releases the key (key Escape: the back key)
+//   pause, resume                       the app leaves the screen and comes back (OnApplicationPause)
 //   wait <seconds>                      runs frames
+// A line that cannot be read prints why and the usage.
 // After each command it runs one second of frames and prints the screen as text (a plain renderer stand-in):
 // the active windows, missions, panels and pops, and the visible texts. At the end of input it exits.
 using System;
@@ -14,6 +18,7 @@ using UnityEngine.UI;
 static class Program
 {
     const float Step = 1f / 30;
+    const string Usage = "commands: <object> <method> [argument] | click <object or OnGUI button> | tap | key <KeyCode> | pause | resume | wait <seconds>";
 
     static void Main()
     {
@@ -28,18 +33,30 @@ static class Program
             if (line.Length == 0) continue;
             Console.WriteLine("> " + line);
             string[] parts = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
-            if (parts[0] == "wait" && parts.Length > 1)
-                Engine.Run(float.Parse(parts[1], CultureInfo.InvariantCulture), Step);
-            else if (parts[0] == "click" && parts.Length > 1)
+            try
             {
-                if (!Engine.Click(line.Substring(6).Trim())) Console.WriteLine("no active object " + line.Substring(6).Trim());
+                if (parts[0] == "wait" && parts.Length > 1)
+                    Engine.Run(float.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds) ? seconds
+                        : throw new FormatException("wait takes a number of seconds, not \"" + parts[1] + "\""), Step);
+                else if (parts[0] == "click" && parts.Length > 1)
+                {
+                    if (!Engine.Click(line.Substring(6).Trim())) Console.WriteLine("no active object " + line.Substring(6).Trim());
+                }
+                else if (line == "tap") Engine.Tap();
+                else if (parts[0] == "key" && parts.Length == 2) Engine.ReleaseKey(Enum.Parse<KeyCode>(parts[1]));
+                else if (line == "pause" || line == "resume") Engine.ApplicationPause(line == "pause");
+                else if (parts.Length > 1)
+                {
+                    if (!Engine.SendMessage(parts[0], parts[1], parts.Length > 2 ? parts[2] : null))
+                        Console.WriteLine("no active object " + parts[0] + " with " + parts[1]);
+                }
+                else Console.WriteLine(Usage);
             }
-            else if (parts.Length > 1)
+            catch (Exception e) when (e is FormatException || e is ArgumentException)
             {
-                if (!Engine.SendMessage(parts[0], parts[1], parts.Length > 2 ? parts[2] : null))
-                    Console.WriteLine("no active object " + parts[0] + " with " + parts[1]);
+                Console.WriteLine(e.Message);
+                Console.WriteLine(Usage);
             }
-            else Console.WriteLine("commands: <object> <method> [argument] | click <object> | wait <seconds>");
             Engine.Run(1, Step);
             PrintScreen();
         }

@@ -184,6 +184,22 @@ public class MissionPlayTests
         Play.Bag.DeleteItem("M4Paper");
         Assert.Equal("{\"target\":[]}", File("Mission4Bag"));
     }
+
+    [Fact]
+    public void ATapOnNothingSpinsTheClickEffectAndATouchOnABagSlotDoesNot()
+    {
+        Play.Reset();
+        Play.StartMission<Mission1>(0);
+        Play.Give("M1Knife");
+        Image effect = Play.Common.m_ClickEffectTrans.GetComponent<Image>();
+        Assert.True(Engine.Click("M1Knife"));
+        Play.Run(0.05f);
+        Assert.Equal(0, effect.color.a);
+        Engine.Tap();
+        Play.Run(0.05f);
+        Assert.Equal(1, effect.color.a);
+    }
+
     [Fact]
     public void SceneOperationsAreSavedAndReplayedWhenTheMissionIsMadeAgain()
     {

@@ -248,17 +248,15 @@ public class SdkTests
     }
 
     [Fact]
-    public void TheAiBeiPayTestPaysThroughTheAiBeiSdkWhichAnswersUnpaid()
+    public void TheAiBeiPayTestsOnGUIButtonPaysThroughTheAiBeiSdkWhichAnswersUnpaid()
     {
         var go = new GameObject("AiBeiTest");
         go.AddComponent<AiBeiIAPTest>();
         Play.Run(0.1f);
-        bool? paid = null;
-        // What the test panel's "payTest" button does.
-        AiBei_IAP.BuyProduct(1, (suc, result) => paid = suc);
-        Play.Run(0.1f);
-        Assert.False(paid);
+        string log = Logged(() => { Assert.True(Engine.Click("payTest")); Play.Run(0.1f); });
+        Assert.Single(Regex.Matches(log, "product 1: not paid"));
         UnityEngine.Object.Destroy(go);
         Play.Run(0.1f);
+        Assert.False(Engine.Click("payTest"));
     }
 }

@@ -12,7 +12,11 @@ public class StartTests
     public void TheHostStartsOnTheTitleAndAFirstRunGetsFiveGold()
     {
         string data = Path.Combine(GameFixture.DataPath, "start");
-        string output = Play.RunHost(data, "Window_Start Btn_MissionNext 1\n");
+        string output = Play.RunHost(data, "wait x\nWindow_Start Btn_MissionNext abc\nkey Escape\npause\nresume\nWindow_Start Btn_MissionNext 1\n");
+        Assert.Contains("wait takes a number of seconds, not \"x\"\ncommands:", output);
+        Assert.Contains("Btn_MissionNext takes Int32, not \"abc\"", output);
+        Assert.Contains("[AntiAddiction] onStop", output);
+        Assert.Contains("[AntiAddiction] onResume", output);
         Assert.Contains("[Window_Start]\n  m_MissionName: Chapter 1", output);
         Assert.Contains("m_MissionName: Chapter 2", output);
         var setting = JsonUtility.FromJson<SerializationDictionary<string, string>>(File.ReadAllText(Path.Combine(data, "Setting"))).ToDictionary();

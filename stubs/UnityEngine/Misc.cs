@@ -93,11 +93,11 @@ namespace UnityEngine
 
     public enum KeyCode { None = 0, Escape = 27 }
 
-    /// <summary>No pointer or keys: the host and the tests act through Engine.Click and Engine.SendMessage.</summary>
+    /// <summary>The pointer is pressed by Engine.Click and Engine.Tap, a key released by Engine.ReleaseKey.</summary>
     public static class Input
     {
         public static Vector3 mousePosition { get; set; }
-        public static bool GetMouseButtonDown(int button) { return false; }
+        public static bool GetMouseButtonDown(int button) { return button == 0 && Engine.s_PointerDownFrame == Time.frameCount; }
         public static bool GetKeyUp(KeyCode key) { return Engine.s_KeyUp == key && Engine.s_KeyUpFrame == Time.frameCount; }
     }
 
@@ -127,10 +127,15 @@ namespace UnityEngine
         public GUIStyle textArea { get; } = new GUIStyle();
     }
 
-    /// <summary>Immediate-mode GUI: nothing is drawn and no button is ever pressed.</summary>
+    /// <summary>Immediate-mode GUI: nothing is drawn; a button is pressed once by its label (Engine.Click).</summary>
     public static class GUI
     {
         public static GUISkin skin { get; } = new GUISkin();
-        public static bool Button(Rect position, string text) { return false; }
+        public static bool Button(Rect position, string text)
+        {
+            if (text != Engine.s_GuiLabel) return false;
+            Engine.s_GuiLabel = null;
+            return true;
+        }
     }
 }

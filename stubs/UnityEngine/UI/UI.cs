@@ -92,9 +92,13 @@ namespace UnityEngine.UI
         public float aspectRatio = 1;
     }
 
-    /// <summary>Nothing is drawn, so no pointer ever hits a graphic.</summary>
+    /// <summary>Nothing is drawn: a touch hits the touched object (Engine.Click) when it holds an active raycast-target graphic.</summary>
     public class GraphicRaycaster : UIBehaviour
     {
-        public void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList) { }
+        public void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList)
+        {
+            Graphic graphic = Engine.s_Touched == null ? null : Engine.s_Touched.GetComponent<Graphic>();
+            if (graphic != null && graphic.isActiveAndEnabled && graphic.raycastTarget) resultAppendList.Add(new RaycastResult { gameObject = Engine.s_Touched });
+        }
     }
 }
