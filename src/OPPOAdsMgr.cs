@@ -1,10 +1,10 @@
 using System;
 
 /// <summary>
-/// Wrapper of an ad network whose SDK is not in this build: like VIVOAdsMgr, every readiness
-/// check returns false and nothing is shown.
+/// Wrapper of an ad network whose SDK is not in this build (OPPO; M4399AdsMgr through it): like
+/// VIVOAdsMgr, every readiness check returns false and nothing is shown.
 /// </summary>
-public static class OPPOAdsMgr
+public class OPPOAdsMgr
 {
     public static void Create()
     {
