@@ -5,7 +5,7 @@ using Xunit;
 
 /// <summary>
 /// Starts the game once for all tests, as the host does: a GameObject "GameManager" with GameManager,
-/// then frames, over a fresh persistent data folder. The game keeps state in statics, so the tests run
+/// then frames, over a fresh persistent data folder, with no network. The game keeps state in statics, so the tests run
 /// one at a time in this one started game and put back what they change.
 /// </summary>
 public sealed class GameFixture
@@ -16,6 +16,7 @@ public sealed class GameFixture
     {
         if (GameManager.Instance != null) return;
         Application.SetPersistentDataPath(DataPath);
+        Application.SetInternetReachability(NetworkReachability.NotReachable);
         new GameObject("GameManager").AddComponent<GameManager>();
         Engine.Run(1);
     }

@@ -100,8 +100,8 @@ public static class Play
         return new PointerEventData(EventSystem.current) { delta = new Vector2(dx, dy) };
     }
 
-    /// <summary>Runs the host as a player starts it, over that data folder, with the typed lines; its output.</summary>
-    public static string RunHost(string dataPath, string input, string language = null)
+    /// <summary>Runs the host as a player starts it, over that data folder (with no network unless given), with the typed lines; its output.</summary>
+    public static string RunHost(string dataPath, string input, string language = null, string network = "NotReachable")
     {
         var info = new System.Diagnostics.ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Host.dll") + "\"")
         {
@@ -110,6 +110,7 @@ public static class Play
             UseShellExecute = false,
         };
         info.Environment["GAME_DATA_PATH"] = dataPath;
+        info.Environment["GAME_INTERNET_REACHABILITY"] = network;
         if (language != null) info.Environment["GAME_SYSTEM_LANGUAGE"] = language;
         using (var process = System.Diagnostics.Process.Start(info))
         {

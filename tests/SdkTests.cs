@@ -59,7 +59,7 @@ public class SdkTests
     }
 
     [Fact]
-    public void WithNoNetworkAStartedMissionShowsTheExitAlertOnceInTheDeviceLanguage()
+    public void WithNoNetworkAStartedMissionShowsTheExitAlertOnceInTheDeviceLanguageAndWithANetworkNoneAndAsksTheServerTime()
     {
         string data = Path.Combine(GameFixture.DataPath, "network");
         string output = Play.RunHost(data, "wait 4\nWindow_Start Btn_OpenMissionPanel\nwait 7\nEVVANOR AlertCallBack 1\nwait 1\n", "Japanese");
@@ -68,6 +68,11 @@ public class SdkTests
         Assert.Single(Regex.Matches(output, "Alert: ネットワークエラー"));
         Assert.Contains("[1] クローズ", output);
         Assert.DoesNotContain("> wait 1", output);
+        Assert.DoesNotContain("服务器时间", output);
+
+        output = Play.RunHost(data + "-up", "Window_Start Btn_OpenMissionPanel\nwait 7\n", null, "ReachableViaLocalAreaNetwork");
+        Assert.DoesNotContain("[AppUtils] Alert", output);
+        Assert.Contains("服务器时间", output);
     }
 
     [Fact]

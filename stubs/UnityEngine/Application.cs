@@ -1,8 +1,11 @@
 // Stand-in for the Unity engine (UnityEngine.Application and the platform enums). The platform is Android, the
-// game's own; the network is not reachable. Settings: the environment variables GAME_SYSTEM_LANGUAGE (a
-// SystemLanguage name, default English) and GAME_DATA_PATH (the persistent data folder), or the setters below.
+// game's own; the network is reachable when the machine has an interface up other than loopback. Settings: the
+// environment variables GAME_SYSTEM_LANGUAGE (a SystemLanguage name, default English), GAME_INTERNET_REACHABILITY
+// (a NetworkReachability name, default the machine's state) and GAME_DATA_PATH (the persistent data folder), or
+// the setters below.
 using System;
 using System.IO;
+using System.Net.NetworkInformation;
 
 namespace UnityEngine
 {
@@ -10,10 +13,23 @@ namespace UnityEngine
     {
         static string s_DataPath;
         static SystemLanguage? s_Language;
+        static NetworkReachability? s_Reachability;
 
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 
-        public static NetworkReachability internetReachability { get { return NetworkReachability.NotReachable; } }
+        public static NetworkReachability internetReachability
+        {
+            get
+            {
+                if (s_Reachability.HasValue) return s_Reachability.Value;
+                string name = Environment.GetEnvironmentVariable("GAME_INTERNET_REACHABILITY");
+                if (!string.IsNullOrEmpty(name)) return (NetworkReachability)Enum.Parse(typeof(NetworkReachability), name, true);
+                return NetworkInterface.GetIsNetworkAvailable() ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
+            }
+        }
+
+        /// <summary>Stand-in only: sets the device's network state.</summary>
+        public static void SetInternetReachability(NetworkReachability reachability) { s_Reachability = reachability; }
 
         public static bool isPlaying { get { return true; } }
 
