@@ -27,8 +27,8 @@ public class Window_Chat : WindowBase
     private int m_LastSide;
 
     /// <summary>
-    /// Static so a callback can be registered before the window opens. It is invoked once on Close
-    /// and then cleared.
+    /// Static so a callback can be registered before the window opens. On Close it is cleared and
+    /// then invoked once, so a callback may register one for a chat it starts.
     /// </summary>
     private static Action m_FinishedCallBack;
 
@@ -141,6 +141,7 @@ public class Window_Chat : WindowBase
                 // The name background grows to the text width plus 60 of padding.
                 m_ChNameBgTrans[t_Side].DOSizeDelta(new Vector2(m_ChNameTexts[t_Side].preferredWidth + 60f, m_ChNameBgTrans[t_Side].sizeDelta.y), 0.1f);
             }
+            m_LastSide = t_Side;
         }
         else
         {
@@ -149,12 +150,12 @@ public class Window_Chat : WindowBase
             if (m_ChImages[m_LastSide].sprite != null)
             {
                 m_ChImages[m_LastSide].color = Color.grey;
-                m_ChNameBgTrans[m_LastSide].sizeDelta = new Vector2(0, m_ChNameBgTrans[m_LastSide].sizeDelta.y);
             }
             else
             {
                 m_ChImages[m_LastSide].color = Color.clear;
             }
+            m_ChNameBgTrans[m_LastSide].sizeDelta = new Vector2(0, m_ChNameBgTrans[m_LastSide].sizeDelta.y);
 
             if (m_ChSprites[t_ChatManIndex] != null)
             {
@@ -207,8 +208,9 @@ public class Window_Chat : WindowBase
         base.Close();
         if (m_FinishedCallBack != null)
         {
-            m_FinishedCallBack();
+            Action t_FinishedCallBack = m_FinishedCallBack;
             m_FinishedCallBack = null;
+            t_FinishedCallBack();
         }
     }
 

@@ -476,6 +476,42 @@ public class MissionPlayTests
     }
 
     [Fact]
+    public void ANewSpeakerTakesTheSideOfTheOneWhoDidNotSpeakLast()
+    {
+        Play.Reset();
+        // Boy, Girl, Boy again, then the third speaker, as a paragraph of the chat table holds its lines.
+        GameDataManager.m_ChatParagraphDic.Add("Three", new[] { "c1_1", "c1_2", "c4_1", "c25_1" });
+        try
+        {
+            Window_Chat.ChargeStartChat("Three", false);
+            var chat = Play.Window<Window_Chat>(WindowName.Window_Chat);
+            for (int i = 0; i < 3; i++) { Play.Run(3); chat.Btn_ContentClick(); }
+            Play.Run(3);
+            Assert.Equal("Thank you for the apple!", chat.m_ContentText.text);
+            Assert.Equal("Boy", chat.m_ChNameTexts[0].text);
+            Assert.Equal("???", chat.m_ChNameTexts[1].text);
+            Assert.Equal(Color.grey, chat.m_ChImages[0].color);
+            chat.Btn_ContentClick();
+        }
+        finally { GameDataManager.m_ChatParagraphDic.Remove("Three"); }
+    }
+
+    [Fact]
+    public void AChatsFinishCallBackMayStartTheNextChatAndWaitForItsEnd()
+    {
+        Play.Reset();
+        bool secondFinished = false;
+        Play.StartMission<Mission1>(0);
+        Window_Chat.SetFinishCallBack(() =>
+        {
+            Window_Chat.ChargeStartChat("24");
+            Window_Chat.SetFinishCallBack(() => secondFinished = true);
+        });
+        Assert.Equal("Where are we? The door is locked.|Let's look around for a way out.|All three stones are in place.|", ReadChat());
+        Assert.True(secondFinished);
+    }
+
+    [Fact]
     public void CutScenesLeadFromMission4ToMission3AndEndTheGameOnTheTitle()
     {
         Play.Reset();
