@@ -40,7 +40,7 @@ public class CoroutineManager : MonoBehaviour
             m_Coroutines.Remove(name);
         }
     }
-    //延迟一帧执行方法
+    //延迟指定帧数执行方法
     public void DelayStart(int Frame, System.Action Action)
     {
         StartCoroutine(Delay(Frame, Action));
@@ -51,13 +51,12 @@ public class CoroutineManager : MonoBehaviour
         StartCoroutine(Delay(Time, Action));
     }
     /// <summary>
-    /// 延迟一帧执行方法
+    /// 延迟指定帧数执行方法
     /// </summary>
     private IEnumerator Delay(int Frame, System.Action Action)
     {
-        // Yielding an int waits exactly one frame whatever Frame is, so the parameter does not set
-        // the delay.
-        yield return Frame;
+        // Each yield waits one frame, so the action runs Frame frames later.
+        for (; Frame > 0; Frame--) yield return null;
         Action();
     }
     /// <summary>

@@ -46,6 +46,8 @@ public class PlayFrameBySprites : MonoBehaviour
     public void Stop()
     {
         StopCoroutine("AnimStart");
+        // A stop during the start delay shows the image again.
+        if (m_MyImage != null) m_MyImage.enabled = true;
     }
 
     void End()
@@ -101,8 +103,8 @@ public class PlayFrameBySprites : MonoBehaviour
                     {
                         direction = -direction;
                         // Steps back two because the end frame was already shown; a single frame
-                        // jumps to an out-of-range index.
-                        indexx += 2 * direction;
+                        // stays on frame 0.
+                        indexx = m_SpriteList.Length > 1 ? indexx + 2 * direction : 0;
                         time1 -- ;
                     }
                     

@@ -56,11 +56,10 @@ public class Pop2Seesaw : PopBase
             rightPlatesWeight += m_Weight[m_SetedPlates[1][i]];
         }
         int res = leftPlatesWeight - rightPlatesWeight;
-        // Rotate adds to the current angle, so this assumes the prefab starts level. Load uses 3
-        // degrees per unit of difference, but placing and removing use 2; a difference of 4 gives
-        // 12 here and 8 there.
-        m_SeesawTrans.Rotate(new Vector3(0, 0, res * 3));
-        m_PointerTrans.Rotate(new Vector3(0, 0, res * 3));
+        // Rotate adds to the current angle, so this assumes the prefab starts level. Load uses 2
+        // degrees per unit of difference, as placing and removing do.
+        m_SeesawTrans.Rotate(new Vector3(0, 0, res * 2));
+        m_PointerTrans.Rotate(new Vector3(0, 0, res * 2));
 
         if (GameDataManager.GetOpreationData("OpenM2Seesaw"))
         {

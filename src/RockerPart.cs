@@ -102,9 +102,8 @@ public class RockerPart : DragBase
                 // 200 tweens for 0.3 s.
                 var tweener = m_trans.DOAnchorPos(m_RegionPos, (m_OffsetDis - x) / m_MoveSpeed).OnComplete(() => { m_Trigger.raycastTarget = true; });
                 CalculateMinMax();
-                // The key uses m_RowCount as row stride, so it is unique only while the grid is
-                // square.
-                int key1 = m_NowColIndex + m_NowRowIndex * m_RowCount;
+                // The key uses m_ColCount as row stride, so each cell has its own key.
+                int key1 = m_NowColIndex + m_NowRowIndex * m_ColCount;
                 // The lock receives the tween, so it can wait for the move to finish.
                 m_Lock.AddMyKey(key1, tweener);
             }
@@ -132,7 +131,7 @@ public class RockerPart : DragBase
                 }
                 var tweener = m_trans.DOAnchorPos(m_RegionPos, (m_OffsetDis - y) / m_MoveSpeed).OnComplete(() => { m_Trigger.raycastTarget = true; });
                 CalculateMinMax();
-                int key1 = m_NowColIndex + m_NowRowIndex * m_RowCount;
+                int key1 = m_NowColIndex + m_NowRowIndex * m_ColCount;
                 m_Lock.AddMyKey(key1, tweener);
             }
             else
