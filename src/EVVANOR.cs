@@ -296,8 +296,8 @@ public class EVVANORApp : MonoBehaviour
     public void ShowPrivacy(PrivacyData privacyData, System.Action onPrivacyCall = null, bool isAllLanguage = false)
     {
         bool isShow = false;
-        // Unless isAllLanguage is set, only Chinese and ChineseSimplified show the dialog;
-        // ChineseTraditional shows nothing and calls nothing.
+        // Unless isAllLanguage is set, only Chinese and ChineseSimplified show the dialog; on any
+        // other language nothing is shown and the callback is called at once.
         if (Application.systemLanguage == SystemLanguage.Chinese || Application.systemLanguage == SystemLanguage.ChineseSimplified)
         {
             isShow = true;
@@ -308,14 +308,14 @@ public class EVVANORApp : MonoBehaviour
         }
         if (isShow)
         {
-            // On this path the stored OnPrivacyCall from an earlier call is invoked, not the
-            // onPrivacyCall argument.
+            // Consent was already given: the dialog is not shown again and the callback is called
+            // at once.
             if (PlayerPrefs.GetInt("GamePrivacyOk", 0) == 1)
             {
                 Debug.LogWarning("Privacy 显示过了");
-                if (OnPrivacyCall != null)
+                if (onPrivacyCall != null)
                 {
-                    OnPrivacyCall();
+                    onPrivacyCall();
                 }
                 return;
             }
@@ -360,6 +360,10 @@ public class EVVANORApp : MonoBehaviour
                 // branch.
                 ShowPrivacy(ddata, onPrivacyCall, false);
             }
+        }
+        else if (onPrivacyCall != null)
+        {
+            onPrivacyCall();
         }
 
 

@@ -156,7 +156,7 @@ public class SettingTests
             EVVANORApp.Instance.ShowPrivacy(null, () => agreed = true);
             Assert.DoesNotContain("[AppUtils] Privacy", Play.Log);
             Assert.Contains("Privacy 显示过了", Play.Log);
-            Assert.False(agreed);
+            Assert.True(agreed);
         }
         finally
         {
