@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using EVVANOR;
+using Norvario.SDK;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -193,6 +194,27 @@ public class SdkTests
         Assert.True(paid);
         string order = records.Single(r => r.StartsWith("OnChargeRequest ")).Split(' ')[1];
         Assert.Contains("OnChargeSuccess " + order, records);
+    }
+
+    [Fact]
+    public void AnObserverMayRemoveItselfWhileItsNotificationIsSentAndTheOthersStillHearIt()
+    {
+        var once = new object();
+        int heardOnce = 0, heard = 0;
+        NotificationCenter.Instance.addObserver(o => { heardOnce++; NotificationCenter.Instance.RemoveObserver(once); }, once, NotificationName.RefreshGlod);
+        NotificationCenter.Instance.addObserver(o => heard++, this, NotificationName.RefreshGlod);
+        try
+        {
+            NotificationCenter.Instance.DoNotificationCenter(NotificationName.RefreshGlod);
+            NotificationCenter.Instance.DoNotificationCenter(NotificationName.RefreshGlod);
+        }
+        finally
+        {
+            NotificationCenter.Instance.RemoveObserver(once);
+            NotificationCenter.Instance.RemoveObserver(this);
+        }
+        Assert.Equal(1, heardOnce);
+        Assert.Equal(2, heard);
     }
 
     [Fact]

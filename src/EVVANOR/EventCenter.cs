@@ -111,9 +111,9 @@ namespace EVVANOR
             string type = Name;
             if (notifyDic.ContainsKey(type))
             {
-                // List.ForEach throws if a listener adds or removes on the same event while it is
-                // being sent.
-                notifyDic[type].ForEach(delegate (EventStruct listener)
+                // The listeners are called from a copy of the list, so one may add or remove
+                // listeners of the same event while it is being sent.
+                new List<EventStruct>(notifyDic[type]).ForEach(delegate (EventStruct listener)
                 {
                     listener.action(args);
                 });
