@@ -328,13 +328,13 @@ namespace EVVANOR
             }
             else if (GDTAdsMgr.IsInterstitialLoadReady())
             {
-                GDTAdsMgr.IsInterstitialLoadReady();
+                GDTAdsMgr.ShowIntertertalAd();
             }
             else if (AdmobAdMgr.IsInterstitialLoadReady())
             {
                 AdmobAdMgr.ShowIntertertalAd();
             }
-            else if(UnityAdMgr.IsRewardAdLoadReady())
+            else if(UnityAdMgr.IsInterstitialLoadReady())
             {
                 UnityAdMgr.ShowInterstitialAd();
             }
@@ -363,8 +363,9 @@ namespace EVVANOR
         }
 
         /// <summary>
-        /// Config hands the choice to ShowRewardAdConfig, and GDT uses GDT alone. Any other type,
-        /// including a network picked by the config, goes through the fixed order below.
+        /// Config hands the choice to ShowRewardAdConfig, and GDT uses GDT alone. Admob, Unity and
+        /// Vungle play when that network is ready; any other type, or one of those three not ready,
+        /// goes through the fixed order below.
         /// </summary>
         public void ShowRewardAd(Action<bool> action, ADTYPE adtype = ADTYPE.A_Auto)
         {
@@ -385,9 +386,21 @@ namespace EVVANOR
                 return;
             }
 
-            // HuoXingRen comes before Admob, Unity and Vungle. If nothing is ready, nothing is
-            // shown and action is not invoked here.
-            if (TTAdsMgr.IsRewardAdLoadReady())
+            // In the fixed order HuoXingRen comes before Admob, Unity and Vungle. If nothing is
+            // ready, nothing is shown and action is not invoked here.
+            if (adtype == ADTYPE.A_Admob && AdmobAdMgr.IsRewardAdLoadReady())
+            {
+                AdmobAdMgr.ShowRewardAd(action);
+            }
+            else if (adtype == ADTYPE.A_UnityAd && UnityAdMgr.IsRewardAdLoadReady())
+            {
+                UnityAdMgr.ShowRewardAd(action);
+            }
+            else if (adtype == ADTYPE.A_VungleAd && VungleAdMgr.IsRewardAdOk())
+            {
+                VungleAdMgr.ShowRewardAd(action);
+            }
+            else if (TTAdsMgr.IsRewardAdLoadReady())
             {
                 TTAdsMgr.ShowRewardAd(action);
             }

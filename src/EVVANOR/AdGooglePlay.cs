@@ -122,7 +122,7 @@ namespace EVVANOR
             {
                 AdmobAdMgr.ShowIntertertalAd();
             }
-            else if (UnityAdMgr.IsRewardAdLoadReady())
+            else if (UnityAdMgr.IsInterstitialLoadReady())
             {
                 UnityAdMgr.ShowInterstitialAd();
             }

@@ -446,8 +446,7 @@ namespace EVVANOR
         public void ShowInterstitialAd()
         {
            
-            // No readiness gate; if nothing is ready, nothing is shown. The Unity branch checks
-            // reward readiness, not interstitial readiness, before it shows an interstitial.
+            // No readiness gate; if nothing is ready, nothing is shown.
             if (Application.systemLanguage == SystemLanguage.ChineseSimplified)
             {
                 if (TTAdsMgr.IsInterstitialLoadReady())
@@ -467,7 +466,7 @@ namespace EVVANOR
                     return;
                 }
 
-                if (UnityAdMgr.IsRewardAdLoadReady())
+                if (UnityAdMgr.IsInterstitialLoadReady())
                 {
                     UnityAdMgr.ShowInterstitialAd();
                     return;
@@ -497,7 +496,7 @@ namespace EVVANOR
                     AdmobAdMgr.ShowIntertertalAd();
                     return;
                 }
-                if (UnityAdMgr.IsRewardAdLoadReady())
+                if (UnityAdMgr.IsInterstitialLoadReady())
                 {
                     UnityAdMgr.ShowInterstitialAd();
                     return;
