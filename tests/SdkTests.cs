@@ -218,6 +218,14 @@ public class SdkTests
     }
 
     [Fact]
+    public void AShortTimeReadsInMinutesAndSecondsAndALongOneInAllItsHours()
+    {
+        Assert.Equal("01:05", Tools.FormatTime1(65));
+        Assert.Equal("1:00:00", Tools.FormatTime1(3600));
+        Assert.Equal("25:01:01", Tools.FormatTime1(90061));
+    }
+
+    [Fact]
     public void PausingAndResumingTheAppStopsAndResumesTheAntiAddictionTimer()
     {
         Play.Reset();

@@ -156,11 +156,11 @@ namespace EVVANOR
             }
             TimeSpan ts = new TimeSpan(0, 0, value);
             string timeText = "";
-            if (ts.Hours > 0)
+            if ((int)ts.TotalHours > 0)
             {
-                timeText = timeText + ts.Hours;
+                timeText = timeText + (int)ts.TotalHours;
             }
-            if (ts.Minutes > 0)
+            if (ts.Minutes > 0 || timeText.Length > 0)
             {
                 if (timeText.Length > 0)
                 {
