@@ -483,7 +483,7 @@ namespace EVVANOR
             }
             else if (str.Contains(".m4399"))
             {
-                channelID = ChannelID.C_MZ;
+                channelID = ChannelID.C_M4399;
             }
             else if (str.Contains(".samsung"))
             {
