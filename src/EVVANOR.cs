@@ -325,7 +325,7 @@ public class EVVANORApp : MonoBehaviour
                 OnPrivacyCall = onPrivacyCall;
                 PrivacyData ppData = privacyData;
                 string strUrl = "";
-                if (privacyData.Protocols != null)
+                if (privacyData.Protocols != null && privacyData.Protocols.Count > 0)
                 {
                     string key = "";
                     string value = "";
@@ -336,8 +336,6 @@ public class EVVANORApp : MonoBehaviour
                         key += item.Key + ",";
                         value += item.Value + ",";
                     }
-                    // An empty Protocols dictionary leaves key as "", and Substring(0, -1) then
-                    // throws.
                     key = key.Substring(0, key.Length - 1); //去掉最后一个逗号
                     value = value.Substring(0, value.Length - 1); //去掉最后一个逗号
                     strUrl = key + ";" + value;

@@ -39,8 +39,8 @@ public class HttpRequestManager : MonoBehaviour
     {
         float _Timer = 0;//计时部分
         string _Error = string.Empty;
-        // Nothing stops this request after a timeout; it is only no longer awaited.
-        var _Request = new WWW(url);
+        // The request is disposed when this coroutine ends, after a timeout too.
+        using var _Request = new WWW(url);
         while (true)
         {
             _Error = _Request.error;
@@ -94,7 +94,7 @@ public class HttpRequestManager : MonoBehaviour
     {
         float _Timer = 0;//计时部分
         string _Error = string.Empty;
-        var _Request = new WWW(url);
+        using var _Request = new WWW(url);
         while (true)
         {
             _Error = _Request.error;

@@ -93,7 +93,7 @@ namespace EVVANOR
                 ntpData[0] = 0x1B;
                 var addresses = Dns.GetHostEntry(ntpServer1).AddressList;
                 var ipEndPoint = new IPEndPoint(addresses[0], 123);
-                var socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+                using var socket = new Socket(ipEndPoint.AddressFamily, SocketType.Dgram, ProtocolType.Udp);
                 // Without this timeout, Receive could block the worker thread forever.
                 socket.ReceiveTimeout = 3000;
                 socket.Connect(ipEndPoint);

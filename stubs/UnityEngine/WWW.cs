@@ -9,7 +9,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public class WWW
+    public class WWW : IDisposable
     {
         volatile bool m_Done;
         string m_Error;
@@ -57,5 +57,8 @@ namespace UnityEngine
 
         /// <summary>The body once done ("" before).</summary>
         public string text { get { return m_Done ? m_Text : ""; } }
+
+        /// <summary>Nothing to release: the GET above holds its own client.</summary>
+        public void Dispose() { }
     }
 }
