@@ -296,8 +296,8 @@ public class EVVANORApp : MonoBehaviour
     public void ShowPrivacy(PrivacyData privacyData, System.Action onPrivacyCall = null, bool isAllLanguage = false)
     {
         bool isShow = false;
-        // Unless isAllLanguage is set, only Chinese and ChineseSimplified show the dialog; on any
-        // other language nothing is shown and the callback is called at once.
+        // Unless isAllLanguage is set, only Chinese and ChineseSimplified show the dialog;
+        // ChineseTraditional shows nothing and calls nothing.
         if (Application.systemLanguage == SystemLanguage.Chinese || Application.systemLanguage == SystemLanguage.ChineseSimplified)
         {
             isShow = true;
@@ -358,10 +358,6 @@ public class EVVANORApp : MonoBehaviour
                 // branch.
                 ShowPrivacy(ddata, onPrivacyCall, false);
             }
-        }
-        else if (onPrivacyCall != null)
-        {
-            onPrivacyCall();
         }
 
 

@@ -55,19 +55,18 @@ public static class GameAnalysis
         // A GUID plus a random suffix gives each purchase attempt its own order id for the charge
         // request and success pair.
         m_NowBuyOrderId = Guid.NewGuid().ToString() + EVVANOR.Tools.RandomString(10, true);
-        // Only one purchase callback is held at a time; a second purchase started before the first
-        // returns replaces it.
+        // Each purchase keeps its own callback and order id, so a second purchase started before
+        // the first returns replaces neither.
+        string t_OrderId = m_NowBuyOrderId;
         OnPaySuccess = paySuccess;
         OnChargeRequest(m_NowBuyOrderId, ID);
         IAPManager.Instance.BuyProduct(ID, (isSuss, iAPResult) =>
         {
             if (isSuss)
             {
-                // Uses the static order id, which a later purchase may already have replaced when
-                // this callback runs.
-                OnChargeSuccess(m_NowBuyOrderId, ID);
+                OnChargeSuccess(t_OrderId, ID);
             }
-            if (OnPaySuccess != null)
+            if (paySuccess != null)
             {
                 paySuccess(isSuss, iAPResult);
                 OnPaySuccess = null;

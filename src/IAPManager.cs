@@ -215,7 +215,10 @@ public class IAPManager : MonoBehaviour
             m_IsPurchasing = true;
             int productId = item.ID;
             string sPrice = m_IapTest ? "0.01" : item.CN_Price.ToString();
-            NorvarioIAP.Instance.BuyProduct(productId.ToString(), item.ID.ToString(), sPrice, item.CN_Describe, (bool isSuss, string pid) => { BuyResult(isSuss, item.ID); });
+            // Each purchase's answer goes to the callback it was bought with, even when another
+            // purchase has started since.
+            Action<bool, IAPResult> t_OnPaySuccess = OnPaySuccess;
+            NorvarioIAP.Instance.BuyProduct(productId.ToString(), item.ID.ToString(), sPrice, item.CN_Describe, (bool isSuss, string pid) => { OnPaySuccess = t_OnPaySuccess; BuyResult(isSuss, item.ID); });
         }
 
     }

@@ -259,6 +259,11 @@ public class GoldTests
             Assert.True(GameDataManager.GetSetttingData("BuyPromotion", false));
             Assert.False(store.m_ProductPromotion.activeSelf);
             Dialog.Btn_CWYes();
+
+            // A second product bought before the first one's answer comes: each grants its own gold.
+            Array.Find(store.m_StoreItems, item => item.m_ID == 1).GetComponent<Button>().onClick.Invoke();
+            Buy(store, 2);
+            Assert.Equal(105, GameDataManager.Gold);
         }
         finally
         {

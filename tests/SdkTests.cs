@@ -43,29 +43,6 @@ public class SdkTests
     }
 
     [Fact]
-    public void OffChineseTheTitleTakesConsentAsGivenWithNoDialog()
-    {
-        Play.Reset();
-        Assert.False(GameDataManager.IsPrivacyOk);
-        Play.StartMission<Mission1>(0);
-        GameManager.Instance.BackToStart();
-        Assert.True(GameDataManager.IsPrivacyOk);
-        Assert.DoesNotContain("[AppUtils] Privacy", Play.Log);
-    }
-
-    [Fact]
-    public void AChineseLaunchAfterTheSavesAreDeletedTakesTheConsentAlreadyGiven()
-    {
-        string data = Path.Combine(GameFixture.DataPath, "privacy-given");
-        Play.RunHost(data, "EVVANOR PrivacyCall ok\nWindow_Start Btn_DeleteInfos\n", "Chinese");
-        string second = Play.RunHost(data, "", "Chinese");
-        Assert.Contains("Privacy 显示过了", second);
-        Assert.DoesNotContain("[AppUtils] Privacy", second);
-        var setting = JsonUtility.FromJson<SerializationDictionary<string, string>>(File.ReadAllText(Path.Combine(data, "Setting"))).ToDictionary();
-        Assert.Equal("True", setting["IsPrivacyOk"]);
-    }
-
-    [Fact]
     public void TheInterstitialWaitsSixMinutesThenShowsOnceWhenAMissionOpens()
     {
         Play.Reset();

@@ -151,6 +151,7 @@ public class SettingTests
             EVVANORApp.Instance.ShowPrivacy(null, () => agreed = true);
             Application.SetSystemLanguage(SystemLanguage.ChineseTraditional);
             EVVANORApp.Instance.ShowPrivacy(null, () => agreed = true);
+            Assert.False(agreed);
             Application.SetSystemLanguage(SystemLanguage.ChineseSimplified);
             PlayerPrefs.SetInt("GamePrivacyOk", 1);
             EVVANORApp.Instance.ShowPrivacy(null, () => agreed = true);
