@@ -308,14 +308,14 @@ public class EVVANORApp : MonoBehaviour
         }
         if (isShow)
         {
-            // On this path the stored OnPrivacyCall from an earlier call is invoked, not the
-            // onPrivacyCall argument.
+            // Consent was already given: the dialog is not shown again and the callback is called
+            // at once.
             if (PlayerPrefs.GetInt("GamePrivacyOk", 0) == 1)
             {
                 Debug.LogWarning("Privacy 显示过了");
-                if (OnPrivacyCall != null)
+                if (onPrivacyCall != null)
                 {
-                    OnPrivacyCall();
+                    onPrivacyCall();
                 }
                 return;
             }
@@ -325,7 +325,7 @@ public class EVVANORApp : MonoBehaviour
                 OnPrivacyCall = onPrivacyCall;
                 PrivacyData ppData = privacyData;
                 string strUrl = "";
-                if (privacyData.Protocols != null)
+                if (privacyData.Protocols != null && privacyData.Protocols.Count > 0)
                 {
                     string key = "";
                     string value = "";
@@ -336,8 +336,6 @@ public class EVVANORApp : MonoBehaviour
                         key += item.Key + ",";
                         value += item.Value + ",";
                     }
-                    // An empty Protocols dictionary leaves key as "", and Substring(0, -1) then
-                    // throws.
                     key = key.Substring(0, key.Length - 1); //去掉最后一个逗号
                     value = value.Substring(0, value.Length - 1); //去掉最后一个逗号
                     strUrl = key + ";" + value;

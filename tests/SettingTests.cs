@@ -151,12 +151,13 @@ public class SettingTests
             EVVANORApp.Instance.ShowPrivacy(null, () => agreed = true);
             Application.SetSystemLanguage(SystemLanguage.ChineseTraditional);
             EVVANORApp.Instance.ShowPrivacy(null, () => agreed = true);
+            Assert.False(agreed);
             Application.SetSystemLanguage(SystemLanguage.ChineseSimplified);
             PlayerPrefs.SetInt("GamePrivacyOk", 1);
             EVVANORApp.Instance.ShowPrivacy(null, () => agreed = true);
             Assert.DoesNotContain("[AppUtils] Privacy", Play.Log);
             Assert.Contains("Privacy 显示过了", Play.Log);
-            Assert.False(agreed);
+            Assert.True(agreed);
         }
         finally
         {
