@@ -1,4 +1,0 @@
-using DG.Tweening;
-using Norvario.SDK;
-using UnityEngine;
-using UnityEngine.UI;
