@@ -25,18 +25,17 @@ public class CoroutineManager : MonoBehaviour
         // A name holds at most one coroutine: starting under an existing name stops the old one
         // first.
         RemoveCoroutine(name);
-        Coroutine t = StartCoroutine(action);
         // The entry stays after the coroutine finishes on its own, until it is removed or
         // replaced.
-        m_Coroutines.Add(name, t);
+        m_Coroutines.Add(name, StartCoroutine(action));
     }
 
     public void RemoveCoroutine(string name)
     {
-        Coroutine t;
-        if (m_Coroutines.TryGetValue(name, out t))
+        Coroutine coroutine;
+        if (m_Coroutines.TryGetValue(name, out coroutine))
         {
-            StopCoroutine(t);
+            StopCoroutine(coroutine);
             m_Coroutines.Remove(name);
         }
     }

@@ -34,8 +34,7 @@ public class DelayCallAction : MonoBehaviour
         // Dictionary.Add would throw on the duplicate key.
         RemoveCoroutine(name);
 
-        Coroutine co = StartCoroutine(action);
-        m_Coroutines.Add(name, co);
+        m_Coroutines.Add(name, StartCoroutine(action));
     }
 
     public void RemoveCoroutine(string name)

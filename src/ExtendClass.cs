@@ -41,10 +41,10 @@ public static class ExtendClass
         // The path is relative to obj and uses '/' between children. When nothing is found this
         // returns default(T), which is null for component types.
         T t;
-        Transform x = obj.Find(path);
-        if (x != null)
+        Transform child = obj.Find(path);
+        if (child != null)
         {
-            t = x.gameObject.GetComponent<T>();
+            t = child.gameObject.GetComponent<T>();
         }
         else
         {

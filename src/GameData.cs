@@ -227,17 +227,17 @@ public static class GameDataManager
     /// </summary>
     public static ItemInfo GetItemInfo(string ItemName)
     {
-        string[] _String;
-        if (m_BagItemDic.TryGetValue(ItemName, out _String))
+        string[] _Row;
+        if (m_BagItemDic.TryGetValue(ItemName, out _Row))
         {
-            ItemInfo _Temp = new ItemInfo(ItemName, (ItemType)int.Parse(_String[2]));
-            Debug.Log("加载道具===" + _String[1]);
-            _Temp.m_Sprite = AssetBundleManager.Instance.LoadAsset<Sprite>(AssetBundleNames.textures, _String[1]);
-            if (!string.IsNullOrEmpty(_String[3]))
+            ItemInfo _Info = new ItemInfo(ItemName, (ItemType)int.Parse(_Row[2]));
+            Debug.Log("加载道具===" + _Row[1]);
+            _Info.m_Sprite = AssetBundleManager.Instance.LoadAsset<Sprite>(AssetBundleNames.textures, _Row[1]);
+            if (!string.IsNullOrEmpty(_Row[3]))
             {
-                _Temp.m_BigSprite = AssetBundleManager.Instance.LoadAsset<Sprite>(AssetBundleNames.textures, _String[3]);
+                _Info.m_BigSprite = AssetBundleManager.Instance.LoadAsset<Sprite>(AssetBundleNames.textures, _Row[3]);
             }
-            return _Temp;
+            return _Info;
         }
         Debug.LogError("没有道具:" + ItemName + "的信息");
         return null;
@@ -272,9 +272,6 @@ public static class GameDataManager
         }
     }
 
-    /// <summary>
-    /// The "Settting" spelling is part of the method name and every caller uses it as it stands.
-    /// </summary>
     public static string GetSetttingData(string Key, string defaultValue = "")
     {
         string _Item;
@@ -330,9 +327,7 @@ public static class GameDataManager
         GameDatas _GameDatas = JsonUtility.FromJson<GameDatas>(_Asset.text);
         for (int i = 0; i < _GameDatas.Infos.Length; i++)
         {
-            string[] split =
-                _GameDatas.Infos[i].Texts[1].Split(';');
-            m_ChatParagraphDic.Add(_GameDatas.Infos[i].Texts[0], split);
+            m_ChatParagraphDic.Add(_GameDatas.Infos[i].Texts[0], _GameDatas.Infos[i].Texts[1].Split(';'));
         }
     }
 

@@ -25,8 +25,7 @@ public class HotAir : MonoBehaviour
     /// </summary>
     void Awake()
     {      
-        Image image = GetComponent<Image>();
-        m_Material = image.material;
+        m_Material = GetComponent<Image>().material;
     }
 
     void OnEnable()

@@ -54,18 +54,18 @@ public class LanguageManager
                 _GameDatas.Infos[i].Texts[GameDataManager.Language]);
         }
 
-        TextAsset _Asset2 =
+        TextAsset _ChatAsset =
                AssetBundleManager.Instance.LoadAsset<TextAsset>(AssetBundleNames.gamedatas, "ChatTexts");
-        GameDatas _GameDatas2 = JsonUtility.FromJson<GameDatas>(_Asset2.text);
+        GameDatas _ChatDatas = JsonUtility.FromJson<GameDatas>(_ChatAsset.text);
         Dictionary<string, int> ManDic = new Dictionary<string, int>();
         // Chat text ids share m_TextDic with the other text ids, so an id present in both tables
         // makes Add throw; column 8 holds the chat speaker as an integer.
-        for (int i = 0; i < _GameDatas2.Infos.Length; i++)
+        for (int i = 0; i < _ChatDatas.Infos.Length; i++)
         {
-            m_TextDic.Add(_GameDatas2.Infos[i].Texts[0],
-                _GameDatas2.Infos[i].Texts[GameDataManager.Language]);
-            ManDic.Add(_GameDatas2.Infos[i].Texts[0],
-                int.Parse(_GameDatas2.Infos[i].Texts[8]));
+            m_TextDic.Add(_ChatDatas.Infos[i].Texts[0],
+                _ChatDatas.Infos[i].Texts[GameDataManager.Language]);
+            ManDic.Add(_ChatDatas.Infos[i].Texts[0],
+                int.Parse(_ChatDatas.Infos[i].Texts[8]));
         }
         GameDataManager.InitChatsManData(ManDic);
     }
@@ -104,10 +104,10 @@ public class LanguageManager
             case SystemLanguage.Chinese:
             case SystemLanguage.ChineseSimplified:
             case SystemLanguage.ChineseTraditional:
-                return 1;
+                return (int)LanaguageType.Chinese;
             case SystemLanguage.English:
             default:
-                return 2;
+                return (int)LanaguageType.English;
             case SystemLanguage.German:
                 return 3;
             case SystemLanguage.Russian:
@@ -115,7 +115,7 @@ public class LanguageManager
             case SystemLanguage.French:
                 return 5;
             case SystemLanguage.Japanese:
-                return 6;
+                return (int)LanaguageType.Japanese;
             case SystemLanguage.Korean:
                 return 7;
         }

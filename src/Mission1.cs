@@ -64,11 +64,11 @@ public class Mission1 : MissionBase{
     public void PreShovelM1Earth()
     {
         m_ShovelImage.Visiable();
-        Sequence m_ShovelTweener = DOTween.Sequence();
-        m_ShovelTweener.Append(m_ShovelImage.rectTransform.DOAnchorPos(new Vector2( -137,-98), 0.5f));
-        m_ShovelTweener.Append(m_ShovelImage.rectTransform.DORotate(new Vector3(0,0,10),0.5f));
+        Sequence shovelSequence = DOTween.Sequence();
+        shovelSequence.Append(m_ShovelImage.rectTransform.DOAnchorPos(new Vector2( -137,-98), 0.5f));
+        shovelSequence.Append(m_ShovelImage.rectTransform.DORotate(new Vector3(0,0,10),0.5f));
         // Hide is appended as the sequence's last step.
-        m_ShovelTweener.Append(m_ShovelImage.Hide());
+        shovelSequence.Append(m_ShovelImage.Hide());
     }
     public void OpenM1Door() {
         //最後一個石頭拿出時開啟

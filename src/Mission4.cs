@@ -273,14 +273,14 @@ public class Mission4 : MissionBase
             m_StarValues[index] = 1;
             m_StarTriggers[index].Show();
         }
-        string t = string.Empty;
+        string pattern = string.Empty;
         for (int i = 0; i < m_StarValues.Length; i++)
         {
-            t += m_StarValues[i];
+            pattern += m_StarValues[i];
         }
         // The puzzle is solved only when exactly stars 0 to 6 are lit and 7 to 10 are dark. An
         // extra lit star fails the check.
-        if (t == "11111110000")
+        if (pattern == "11111110000")
         {
             GameDataManager.SaveOperationData("CompleteM4Stars");
             for (int i = 0; i < m_StarTriggers.Length; i++)

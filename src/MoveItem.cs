@@ -96,10 +96,10 @@ public class MoveItem : OperationBase, IPointerClickHandler
 			else
 			{
 				// A fire-and-forget sequence that DOTween kills after it finishes.
-				Sequence ts = DOTween.Sequence();
+				Sequence sequence = DOTween.Sequence();
 				for (int i = 0; i < m_MoveInfos.Length; i++)
 				{
-					ts.Insert(m_MoveInfos[i].m_Delay, m_MoveInfos[i].m_Trans.DOAnchorPos(m_MoveInfos[i].m_TargetPos, m_MoveInfos[i].m_Time));
+					sequence.Insert(m_MoveInfos[i].m_Delay, m_MoveInfos[i].m_Trans.DOAnchorPos(m_MoveInfos[i].m_TargetPos, m_MoveInfos[i].m_Time));
 				}
 			}
 			m_Value = 1;

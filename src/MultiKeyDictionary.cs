@@ -11,8 +11,8 @@ public class MultiKeyDictionary<T1, T2, T3> : Dictionary<T1, Dictionary<T2, T3>>
         {
             if (!base.ContainsKey(key))
                 base.Add(key, new Dictionary<T2, T3>());
-            base.TryGetValue(key, out Dictionary<T2, T3> dict2);
-            return dict2;
+            base.TryGetValue(key, out Dictionary<T2, T3> inner);
+            return inner;
         }
     }
     /// <summary>
@@ -20,9 +20,9 @@ public class MultiKeyDictionary<T1, T2, T3> : Dictionary<T1, Dictionary<T2, T3>>
     /// </summary>
     public bool ContainsKey(T1 key1, T2 key2)
     {
-        base.TryGetValue(key1, out Dictionary<T2, T3> dict2);
-        if (dict2 == null)
+        base.TryGetValue(key1, out Dictionary<T2, T3> inner);
+        if (inner == null)
             return false;
-        return dict2.ContainsKey(key2);
+        return inner.ContainsKey(key2);
     }
 }

@@ -82,9 +82,9 @@ public class PlayFrameBySprites : MonoBehaviour
             case PlayFrameType.Forward:
                 for (int time = m_RepeatTime; time != 0; time--)
                 {
-                    for (int indexx = 0; indexx < m_SpriteList.Length; indexx++)
+                    for (int frame = 0; frame < m_SpriteList.Length; frame++)
                     {
-                        m_MyImage.sprite = m_SpriteList[indexx];
+                        m_MyImage.sprite = m_SpriteList[frame];
                         yield return new WaitForSeconds(m_PlaySpd);
                     }
                 }
@@ -92,20 +92,20 @@ public class PlayFrameBySprites : MonoBehaviour
                 break;
             case PlayFrameType.PingPong:
                 int direction = 1;
-                int time1 = m_RepeatTime;
+                int repeatsLeft = m_RepeatTime;
                 // Each bounce off an end counts as one repeat; with 4 frames the order is
                 // 0,1,2,3,2,1,0,1 and so on.
-                for (int indexx = 0; time1 != 0;)
+                for (int frame = 0; repeatsLeft != 0;)
                 {
-                    m_MyImage.sprite = m_SpriteList[indexx];
-                    indexx += direction;
-                    if(indexx > m_SpriteList.Length - 1 || indexx < 0)
+                    m_MyImage.sprite = m_SpriteList[frame];
+                    frame += direction;
+                    if(frame > m_SpriteList.Length - 1 || frame < 0)
                     {
                         direction = -direction;
                         // Steps back two because the end frame was already shown; a single frame
                         // stays on frame 0.
-                        indexx = m_SpriteList.Length > 1 ? indexx + 2 * direction : 0;
-                        time1 -- ;
+                        frame = m_SpriteList.Length > 1 ? frame + 2 * direction : 0;
+                        repeatsLeft -- ;
                     }
                     
                     yield return new WaitForSeconds(m_PlaySpd);

@@ -35,12 +35,12 @@ public class Pop2Seesaw : PopBase
     {
         for (int i = 0; i < 4; i++)
         {
-            int index = GameDataManager.GetMissionData("SetM2Plate" + i, -1);
+            int side = GameDataManager.GetMissionData("SetM2Plate" + i, -1);
             m_PlateTrans[i] = m_PlateImages[i].rectTransform;
-            if (index != -1)
+            if (side != -1)
             {
-                m_SetedPlates[index].Add(i);
-                m_PlateTrans[i].SetParent(m_HorizontalTrans[index]);
+                m_SetedPlates[side].Add(i);
+                m_PlateTrans[i].SetParent(m_HorizontalTrans[side]);
                 m_PlateImages[i].Visiable(true);
             }
         }
@@ -85,14 +85,14 @@ public class Pop2Seesaw : PopBase
         {
             // Reads the single character after the 7-letter prefix "M2Plate", so it supports only
             // indexes 0-9.
-            int i = int.Parse(m_Bag.m_SelectedItem.m_Info.m_ItemName.Substring(7, 1));
-            GameDataManager.SaveMissionData("SetM2Plate" + i, index.ToString());
-            m_SetedPlates[index].Add(i);
-            m_PlateTrans[i].SetParent(m_HorizontalTrans[index]);
+            int plate = int.Parse(m_Bag.m_SelectedItem.m_Info.m_ItemName.Substring(7, 1));
+            GameDataManager.SaveMissionData("SetM2Plate" + plate, index.ToString());
+            m_SetedPlates[index].Add(plate);
+            m_PlateTrans[plate].SetParent(m_HorizontalTrans[index]);
             // Clears any tilt inherited from the previous parent so the plate sits flat on its
             // side.
-            m_PlateTrans[i].localRotation = Quaternion.identity;
-            m_PlateImages[i].Show(true);
+            m_PlateTrans[plate].localRotation = Quaternion.identity;
+            m_PlateImages[plate].Show(true);
             m_Bag.UseItem(true);
 
             int leftPlatesWeight = 0;
@@ -140,8 +140,8 @@ public class Pop2Seesaw : PopBase
 
         // An unplaced plate returns -1 and would throw on indexing, so this relies on the button
         // being clickable only for placed plates.
-        int i = GameDataManager.GetMissionData("SetM2Plate" + index,-1);
-        m_SetedPlates[i].Remove(index);
+        int side = GameDataManager.GetMissionData("SetM2Plate" + index,-1);
+        m_SetedPlates[side].Remove(index);
         // -1 reads back as not placed.
         GameDataManager.SaveMissionData("SetM2Plate" + index, "-1");
 

@@ -57,14 +57,14 @@ public class Pop4LLK : LockBase
                     // -70.
                     m_Keys[m_NowSelect] = m_Keys[index] = -1;
                     m_NowSelect = -1;
-                    int t = 0;
+                    int sum = 0;
                     for (int i = 0; i < m_Keys.Length; i++)
                     {
-                        t += m_Keys[i];
+                        sum += m_Keys[i];
                     }
                     // The sum equals -70 only when every cell is -1, because no live key is below
                     // 0.
-                    if(t == -70)
+                    if(sum == -70)
                     {
                         LockOpen();
                     }

@@ -37,9 +37,9 @@ public class Pop5Puppet : LockBase
         {
             // This swaps the two slots and reparents both puppets. Tapping the same slot twice
             // swaps it with itself, which just deselects it.
-            int index1 = m_MyOrderKey[index];
+            int puppet = m_MyOrderKey[index];
             m_MyOrderKey[index] = m_MyOrderKey[m_NowSelectChacater];
-            m_MyOrderKey[m_NowSelectChacater] = index1;
+            m_MyOrderKey[m_NowSelectChacater] = puppet;
 
             m_ToyTrans[m_MyOrderKey[index]].SetParent(m_LineTrans[index], false);
             m_ToyTrans[m_MyOrderKey[m_NowSelectChacater]].SetParent(m_LineTrans[m_NowSelectChacater], false);

@@ -103,9 +103,9 @@ public class RockerPart : DragBase
                 var tweener = m_trans.DOAnchorPos(m_RegionPos, (m_OffsetDis - x) / m_MoveSpeed).OnComplete(() => { m_Trigger.raycastTarget = true; });
                 CalculateMinMax();
                 // The key uses m_ColCount as row stride, so each cell has its own key.
-                int key1 = m_NowColIndex + m_NowRowIndex * m_ColCount;
+                int cellKey = m_NowColIndex + m_NowRowIndex * m_ColCount;
                 // The lock receives the tween, so it can wait for the move to finish.
-                m_Lock.AddMyKey(key1, tweener);
+                m_Lock.AddMyKey(cellKey, tweener);
             }
             else
             {
@@ -131,8 +131,8 @@ public class RockerPart : DragBase
                 }
                 var tweener = m_trans.DOAnchorPos(m_RegionPos, (m_OffsetDis - y) / m_MoveSpeed).OnComplete(() => { m_Trigger.raycastTarget = true; });
                 CalculateMinMax();
-                int key1 = m_NowColIndex + m_NowRowIndex * m_ColCount;
-                m_Lock.AddMyKey(key1, tweener);
+                int cellKey = m_NowColIndex + m_NowRowIndex * m_ColCount;
+                m_Lock.AddMyKey(cellKey, tweener);
             }
             else
             {

@@ -43,8 +43,8 @@ public class Window_AlreadyBuyTip : WindowBase
 	/// Panels start hidden so that ShowTyep alone decides which one is visible on Open.
 	/// </summary>
 	void Awake(){
-		RectTransform images = (RectTransform)this.transform;
-		initPos = images.anchoredPosition;
+		RectTransform rectTrans = (RectTransform)this.transform;
+		initPos = rectTrans.anchoredPosition;
 		initPos.y += 50;
 		tipPanel = transform.Find ("TipsPanel").gameObject;
 		firstBuyPanel = transform.Find ("FirstBuyPanel").gameObject;
@@ -435,7 +435,7 @@ public class Window_AlreadyBuyTip : WindowBase
 
 	public void Btn_GoStore(){
 		SoundManager.Instance.PlayEffect (SoundName.button);
-		Window_Store window  = WindowManager.Instance.OpenWindow<Window_Store> (WindowName.Window_Store);
+		WindowManager.Instance.OpenWindow<Window_Store> (WindowName.Window_Store);
 		Close ();
 	}
 

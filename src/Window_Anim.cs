@@ -10,9 +10,9 @@ public class Window_Anim:WindowBase
     public void OpenAnim(string AnimName)
     {
         var anim = Instantiate(AssetBundleManager.Instance.LoadAsset<GameObject>(AssetBundleNames.prefabs, AnimName));
-        Transform BGTran = anim.transform;
-        BGTran.SetParent(GetComponent<RectTransform>());
-        BGTran.localScale = Vector3.one;
+        Transform animTrans = anim.transform;
+        animTrans.SetParent(GetComponent<RectTransform>());
+        animTrans.localScale = Vector3.one;
 
 
 		WindowManager.Instance.CloseWindow(WindowName.Window_Common);

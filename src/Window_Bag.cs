@@ -28,7 +28,7 @@ public class Window_Bag : WindowBase
     /// <summary>
     /// Number of slots visible without scrolling; Init pre-creates this many empty slots.
     /// </summary>
-    private const int ItemCount = 6;
+    private const int VisibleItemCount = 6;
 
     private int m_ItemCount;
     private int m_ItemSpacing;
@@ -43,7 +43,7 @@ public class Window_Bag : WindowBase
                 ((m_BagItemPrefab.transform as RectTransform).sizeDelta.y +
             m_VerticalTrans.GetComponent<VerticalLayoutGroup>().spacing);
 
-        for (int i = 0; i < ItemCount; i++)
+        for (int i = 0; i < VisibleItemCount; i++)
             AddItem();
 
         ResetBagInfo();
@@ -175,10 +175,10 @@ public class Window_Bag : WindowBase
         // Beyond six items the column scrolls so the newest row is visible. Example: 8 items at
         // 120 spacing gives a Y offset of 240. Clamped movement stops the elastic bounce during
         // the tween.
-        if (m_ItemCount > ItemCount)
+        if (m_ItemCount > VisibleItemCount)
         {
             m_ScroolRect.movementType = ScrollRect.MovementType.Clamped;
-            int t_DoValue = m_ItemSpacing * (m_ItemCount - ItemCount);
+            int t_DoValue = m_ItemSpacing * (m_ItemCount - VisibleItemCount);
             // Kills any running scroll tween so that quick successive pickups don't fight each
             // other.
             m_VerticalTrans.DOKill();
@@ -348,11 +348,11 @@ public class Window_Bag : WindowBase
         Item.Clear();
         // While the bag is still over six items, the freed slot is hidden so it doesn't leave a
         // gap, and the scroll offset shrinks by one row.
-        if (m_ItemCount >= ItemCount)
+        if (m_ItemCount >= VisibleItemCount)
         {
             Item.gameObject.SetActive(false);
             m_ScroolRect.movementType = ScrollRect.MovementType.Clamped;
-            int t_DoValue = m_ItemSpacing * (m_ItemCount - ItemCount);
+            int t_DoValue = m_ItemSpacing * (m_ItemCount - VisibleItemCount);
             m_VerticalTrans.DOKill();
             m_VerticalTrans.DOAnchorPosY(t_DoValue, 0.1f).OnComplete(() =>
             {

@@ -75,7 +75,7 @@ public class Window_CW : WindowBase
         OpenCWOk();
     }
 
-    public void ShowCongratulation(Action m_SelectFinishCallBack)
+    public void ShowCongratulation(Action selectFinishCallBack)
     {
         m_CWTitleText.SetText(TextID.CongratulationTitle);
         m_CWContent.SetText(TextID.CongratulationContent);
@@ -88,7 +88,7 @@ public class Window_CW : WindowBase
         {
             GameManager.Instance.BackToStart();
         });
-        m_CancelCallback += m_SelectFinishCallBack;
+        m_CancelCallback += selectFinishCallBack;
         m_YesCallback += m_CancelCallback;
     }
 

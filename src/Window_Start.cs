@@ -68,12 +68,12 @@ public class Window_Start : WindowBase
         {
             return;
         }
-        m_MissionName.text = LanguageManager.Instance.GetText(((int)m_SelectIndex + 150).ToString());
+        m_MissionName.text = LanguageManager.Instance.GetText((m_SelectIndex + 150).ToString());
         m_NowLanguage = GameDataManager.Language;
 
 
 
-        if (GameDataManager.Language == 1)
+        if (GameDataManager.Language == (int)LanaguageType.Chinese)
         {
             m_TitleImage.sprite = AssetBundleManager.Instance.LoadAsset<Sprite>(AssetBundleNames.textures, "Logo_Cn");
         }
@@ -86,7 +86,7 @@ public class Window_Start : WindowBase
 
     public void DeleteSave()
     {
-        GameDataManager.ClearMissionDatas((int)m_SelectIndex);
+        GameDataManager.ClearMissionDatas(m_SelectIndex);
         MissionManager.Instance.ClearAll();
         GameDataManager.LastMission = -1;
     }
@@ -95,7 +95,7 @@ public class Window_Start : WindowBase
     {
         m_SelectIndex = index;
         m_MissionImage.sprite = m_MissionSprites[m_SelectIndex];
-        m_MissionName.text = LanguageManager.Instance.GetText(((int)m_SelectIndex + 150).ToString());
+        m_MissionName.text = LanguageManager.Instance.GetText((m_SelectIndex + 150).ToString());
 
         if (GameDataManager.GetSetttingData("Mission" + index, false))
         {
