@@ -78,10 +78,10 @@ public class AdManager : MonoBehaviour
 	/// <summary>
 	///  设置插屏广告 等待时间时长
 	/// </summary>
-	/// <param name="t">等待时长</param>
-	public void SetInterstitialAdWaitTime(float t = 3 * 60.0f)
+	/// <param name="seconds">等待时长</param>
+	public void SetInterstitialAdWaitTime(float seconds = 3 * 60.0f)
 	{
-		waitTime = interstitialAdWaitTime = t;
+		waitTime = interstitialAdWaitTime = seconds;
 
 	}
 

@@ -168,22 +168,22 @@ public class EVVANORApp : MonoBehaviour
             {
                 if (Application.internetReachability == NetworkReachability.NotReachable)
                 {
-                    string titleEn = "Network error";
-                    string contentEn = "Please enable network and try again, indie game development is not easy, please understand and support us!";
-                    string okEn = "Exit";
+                    string title = "Network error";
+                    string content = "Please enable network and try again, indie game development is not easy, please understand and support us!";
+                    string ok = "Exit";
                     // English is the fallback text, and GetNowLanguage is called once for each
                     // comparison.
                     if (GetNowLanguage() == (int)LanaguageType.Chinese)
                     {
-                        titleEn = "网络错误";
-                        contentEn = "请打开网络后重启游戏，独立游戏不易，广告是我们唯一的收入来源，还请支持与理解，谢谢！";
-                        okEn = "退出游戏";
+                        title = "网络错误";
+                        content = "请打开网络后重启游戏，独立游戏不易，广告是我们唯一的收入来源，还请支持与理解，谢谢！";
+                        ok = "退出游戏";
                     }
                     else if (GetNowLanguage() == (int)LanaguageType.Japanese)
                     {
-                        titleEn = "ネットワークエラー";
-                        contentEn = "ネットを開けってゲームを再開してください、ゲームの開発をサポートしてありがとうございます。";
-                        okEn = "クローズ";
+                        title = "ネットワークエラー";
+                        content = "ネットを開けってゲームを再開してください、ゲームの開発をサポートしてありがとうございます。";
+                        ok = "クローズ";
                     }
 
                     // alertIsShow keeps the alert to one at a time, and it is cleared once the
@@ -191,7 +191,7 @@ public class EVVANORApp : MonoBehaviour
                     if (alertIsShow == false)
                     {
                         alertIsShow = true;
-                        Tools.ShowNativeAlert(titleEn, contentEn, okEn, "", () =>
+                        Tools.ShowNativeAlert(title, content, ok, "", () =>
                         {
                             Application.Quit();
                         });
@@ -323,7 +323,6 @@ public class EVVANORApp : MonoBehaviour
             if (privacyData != null)
             {
                 OnPrivacyCall = onPrivacyCall;
-                PrivacyData ppData = privacyData;
                 string strUrl = "";
                 if (privacyData.Protocols != null && privacyData.Protocols.Count > 0)
                 {
@@ -340,23 +339,23 @@ public class EVVANORApp : MonoBehaviour
                     value = value.Substring(0, value.Length - 1); //去掉最后一个逗号
                     strUrl = key + ";" + value;
                 }
-                AndroidJavaClassMgr.Instance.ShowPrivacy(ppData.Title, ppData.Content, strUrl, ppData.BtnText);
+                AndroidJavaClassMgr.Instance.ShowPrivacy(privacyData.Title, privacyData.Content, strUrl, privacyData.BtnText);
 
             }
             else //不传入参数，显示默认值
             {
-                PrivacyData ddata = new PrivacyData();
-                ddata.Title = "欢迎使用我们的游戏";
-                ddata.Content = "点击接受并继续,即表示您确认您已经查看并接受我们的";
-                ddata.BtnText = "接受并继续";
-                ddata.Protocols = new Dictionary<string, string>()
+                PrivacyData defaultData = new PrivacyData();
+                defaultData.Title = "欢迎使用我们的游戏";
+                defaultData.Content = "点击接受并继续,即表示您确认您已经查看并接受我们的";
+                defaultData.BtnText = "接受并继续";
+                defaultData.Protocols = new Dictionary<string, string>()
                 {
                     {"《用户协议》","http://norvario.example/terms_cn.html"},
                     {"《隐私政策》","http://norvario.example/privacy_cn.html"}
                 };
                 // The default data goes back through the same method and so takes the non-null
                 // branch.
-                ShowPrivacy(ddata, onPrivacyCall, false);
+                ShowPrivacy(defaultData, onPrivacyCall, false);
             }
         }
 
@@ -383,23 +382,23 @@ public class EVVANORApp : MonoBehaviour
         if (!isSupportAsCT)
         {
             Debug.Log("设备不支持ASTC");
-            string titleCn = "错误";
-            string contentCn = "此设备不支持ASTC贴图格式,请更换设备!";
-            string okCn = "退出";
-            string cancelCn = "";
+            string title = "错误";
+            string content = "此设备不支持ASTC贴图格式,请更换设备!";
+            string ok = "退出";
+            string cancel = "";
 
             // Here ChineseSimplified and ChineseTraditional keep Chinese text, but plain Chinese
             // gets English.
             if (Application.systemLanguage != SystemLanguage.ChineseSimplified && Application.systemLanguage != SystemLanguage.ChineseTraditional)
             {
-                titleCn = "Error";
-                contentCn = "This device does not support ASTC map format, please change the device!";
-                okCn = "Quit";
+                title = "Error";
+                content = "This device does not support ASTC map format, please change the device!";
+                ok = "Quit";
             }
 
             // The alert is shown and false is still returned at once, so callers must stop their
             // own startup.
-            Tools.ShowNativeAlert(titleCn, contentCn, okCn, cancelCn, () =>
+            Tools.ShowNativeAlert(title, content, ok, cancel, () =>
             {
                 Application.Quit();
             });

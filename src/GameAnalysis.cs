@@ -20,10 +20,10 @@ public static class GameAnalysis
     /// </summary>
     public static void Init()
     {
-        string c = EVVANOR.Tools.GetChannelStr();
-        ChannelStr = c;
-        Debug.Log("------------渠道----------" + c);
-        TalkingDataGA.OnStart("YOUR_TALKINGDATA_APP_ID", c);
+        string channel = EVVANOR.Tools.GetChannelStr();
+        ChannelStr = channel;
+        Debug.Log("------------渠道----------" + channel);
+        TalkingDataGA.OnStart("YOUR_TALKINGDATA_APP_ID", channel);
 
         SetAccount();
     }
@@ -277,8 +277,8 @@ public static class GameAnalysis
     {
         // The highest level sent so far is stored locally, so only a level increase is reported
         // and a lower one is ignored.
-        int olglevel = PlayerPrefs.GetInt("UserLevel", 0);
-        if (level > olglevel)
+        int savedLevel = PlayerPrefs.GetInt("UserLevel", 0);
+        if (level > savedLevel)
         {
             string id = TalkingDataGA.GetDeviceId();
             TDGAAccount account = TDGAAccount.SetAccount(id);

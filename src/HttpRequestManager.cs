@@ -76,7 +76,7 @@ public class HttpRequestManager : MonoBehaviour
         }
 
     }
-    #region Remult
+    #region Json
     /// <summary>
     /// 唯一的对外Json数据请求接口
     /// </summary>

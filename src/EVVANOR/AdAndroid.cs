@@ -520,10 +520,10 @@ namespace EVVANOR
         {
             ADTYPE ret = ADTYPE.A_Auto;
             List<ItemRandomObject> cArray = new List<ItemRandomObject>();
-            string[] array = Enum.GetNames(typeof(ADTYPE));
-            for (int i = 0; i < array.Length; i++)
+            string[] names = Enum.GetNames(typeof(ADTYPE));
+            for (int i = 0; i < names.Length; i++)
             {
-                ADTYPE item = (ADTYPE)Enum.Parse(typeof(ADTYPE), array[i]);
+                ADTYPE item = (ADTYPE)Enum.Parse(typeof(ADTYPE), names[i]);
                 if( IsRewardAdOk2( item ) )
                 {
                     if(adtype != item )

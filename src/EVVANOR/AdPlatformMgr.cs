@@ -791,7 +791,7 @@ namespace EVVANOR
         ADTYPE GetRewardOkExclude(ADTYPE adtype)
         {
 
-            ADTYPE adtypeEver = ADTYPE.A_Auto;
+            ADTYPE chosenType = ADTYPE.A_Auto;
             List<ItemRandomObject> adTypes = new List<ItemRandomObject>();
             string[] names = System.Enum.GetNames(typeof(ADTYPE));
             for (int i = 0; i < names.Length; i++)
@@ -811,58 +811,58 @@ namespace EVVANOR
                 ItemRandomObject itemRandom = AdRandomCtr.GetItemRandom3(adTypes);
                 if(itemRandom!=null)
                 {
-                    adtypeEver = itemRandom.adtype;
+                    chosenType = itemRandom.adtype;
                 }
             }
-            return adtypeEver;
+            return chosenType;
 
         }
         /// <summary>
         /// Weighted pick over the configured networks that are ready, limiting one network to
-        /// maxCount picks in a row. AdRandomCtr.InitRandomConfig must have run first, or sum is
-        /// null.
+        /// maxCount picks in a row. AdRandomCtr.InitRandomConfig must have run first, or the configured
+        /// list is null.
         /// </summary>
         public void ShowRewardAdConfig(Action<bool> action)
         {
 
-            ADTYPE adtypeEver = ADTYPE.A_Auto;
-            List<ItemRandomObject> sum;
+            ADTYPE chosenType = ADTYPE.A_Auto;
+            List<ItemRandomObject> configured;
             if (Application.systemLanguage == SystemLanguage.ChineseSimplified)
             {
                 Debug.Log("======CN 随机=======");
-                sum = AdRandomCtr.cn;
+                configured = AdRandomCtr.cn;
             }
             else
             {
                 Debug.Log("======Other 随机=======");
-                sum = AdRandomCtr.other;
+                configured = AdRandomCtr.other;
             }
             // With oneAdPlayMaxCount 2, maxCount is 3: the same network may be picked twice in a
             // row, and the third pick is redirected.
             int maxCount = AdRandomCtr.oneAdPlayMaxCount + 1;
-            string okadStr = "";
+            string strLog = "";
            // 过滤已加载的广告
 
 
             List<ItemRandomObject> adLoaded = new List<ItemRandomObject>();
-            for (int j = 0; j < sum.Count; j++)
+            for (int j = 0; j < configured.Count; j++)
             {
 
                 // The config may name A_Auto or A_Config, and IsRewardAdOk treats either as "any
                 // network ready".
-                if (IsRewardAdOk(sum[j].adtype))
+                if (IsRewardAdOk(configured[j].adtype))
                 {
 
-                    adLoaded.Add(sum[j]);
+                    adLoaded.Add(configured[j]);
                 }
             }
 
-            // If no configured network is ready, adtypeEver stays A_Auto and the language fallback
+            // If no configured network is ready, chosenType stays A_Auto and the language fallback
             // order decides.
             if (adLoaded.Count > 0)
             { 
                 ItemRandomObject itemRandom = AdRandomCtr.GetItemRandom3(adLoaded);
-                okadStr += "随机命中:" + itemRandom.adtype.ToString();
+                strLog += "随机命中:" + itemRandom.adtype.ToString();
                 // The streak counts picks, not completed views, because it is updated before
                 // anything is shown.
                 if (lookCount.type == itemRandom.adtype)
@@ -875,7 +875,7 @@ namespace EVVANOR
                     lookCount.count = 1;
 
                 }
-                okadStr += "  观看广告类型:" + lookCount.type.ToString() + " 播放次数: " + lookCount.count;
+                strLog += "  观看广告类型:" + lookCount.type.ToString() + " 播放次数: " + lookCount.count;
 
 
                 if (adLoaded.Count == 1)
@@ -885,13 +885,13 @@ namespace EVVANOR
                     // the same thing.
                     if (lookCount.count >= maxCount)
                     {
-                        adtypeEver = GetRewardOkExclude(itemRandom.adtype);
+                        chosenType = GetRewardOkExclude(itemRandom.adtype);
                         lookCount.count = 0;
                         lookCount.type = ADTYPE.A_Auto;
                     }
                     else
                     {
-                        adtypeEver = itemRandom.adtype;
+                        chosenType = itemRandom.adtype;
                     }
               
 
@@ -903,14 +903,14 @@ namespace EVVANOR
                     if (lookCount.count >= maxCount)
                     {
          
-                        adtypeEver = GetRewardOkExclude(itemRandom.adtype);
+                        chosenType = GetRewardOkExclude(itemRandom.adtype);
                         lookCount.count = 0;
                         lookCount.type = ADTYPE.A_Auto;
 
                     }
                     else
                     {
-                        adtypeEver = itemRandom.adtype;
+                        chosenType = itemRandom.adtype;
                     }
                   
 
@@ -920,9 +920,9 @@ namespace EVVANOR
             
 
 
-            okadStr += "   即将播放广告: " + adtypeEver.ToString();
-            Debug.Log(okadStr);
-            ShowRewardAd(action, adtypeEver);
+            strLog += "   即将播放广告: " + chosenType.ToString();
+            Debug.Log(strLog);
+            ShowRewardAd(action, chosenType);
 
         }
 
@@ -1135,12 +1135,12 @@ namespace EVVANOR
                 total += (list[i].Weight + 1);
             }
 
-            System.Random seed = new System.Random(GetRandomSeed());
+            System.Random random = new System.Random(GetRandomSeed());
             List<KeyValuePair<int, int>> K_V = new List<KeyValuePair<int, int>>();
             for (int i = 0; i < list.Count; i++)
             {
                 //权值 + 1 的原因：防止出现权值为0导致无法参与随机的极端情况
-                int randomWeight = (list[i].Weight + 1) + seed.Next(0, total);
+                int randomWeight = (list[i].Weight + 1) + random.Next(0, total);
                 K_V.Add(new KeyValuePair<int, int>(i, randomWeight));
             }
             K_V.Sort(delegate (KeyValuePair<int, int> kvp1, KeyValuePair<int, int> kvp2)
@@ -1151,11 +1151,9 @@ namespace EVVANOR
             });
 
             List<T> result = new List<T>();
-            int loopSize = count;
-            for (int i = 0; i < loopSize; i++)
+            for (int i = 0; i < count; i++)
             {
-                T msg = list[K_V[i].Key];
-                result.Add(msg);
+                result.Add(list[K_V[i].Key]);
             }
             return result;
         }
@@ -1197,12 +1195,12 @@ namespace EVVANOR
         /// The draw uses [0,sum). If every weight is 0, sum is 0 and the loop finds no index, so a
         /// random element is returned instead. The list must not be empty.
         /// </summary>
-        public static ItemRandomObject GetItemRandom3(List<ItemRandomObject> itest)
+        public static ItemRandomObject GetItemRandom3(List<ItemRandomObject> list)
         {
             int sum = 0;
-            for (int i = 0; i < itest.Count; i++)
+            for (int i = 0; i < list.Count; i++)
             {
-                sum += itest[i].Weight;
+                sum += list[i].Weight;
             }
             // Reseeding from the clock resets UnityEngine.Random's global state for every other
             // caller as well.
@@ -1210,26 +1208,26 @@ namespace EVVANOR
             int randomNum = UnityEngine.Random.Range(0, sum);
             int scope = 0;
             int index = -1;
-            for (int i = 0; i < itest.Count; i++)
+            for (int i = 0; i < list.Count; i++)
             {
-                if (randomNum < itest[i].Weight + scope && randomNum >= scope)
+                if (randomNum < list[i].Weight + scope && randomNum >= scope)
                 {
                     index = i;
                     break;
                 }
                 else
                 {
-                    scope += itest[i].Weight;
+                    scope += list[i].Weight;
                 }
             }
 
             if (index == -1)
             {
 
-                return Tools.RandomSortList(itest)[0];
+                return Tools.RandomSortList(list)[0];
             }
 
-            return itest[index];
+            return list[index];
         }
 
 

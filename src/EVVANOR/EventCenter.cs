@@ -24,7 +24,7 @@ namespace EVVANOR
         {
 
             string type = Name;
-            EventStruct @es;
+            EventStruct es;
             es.regTaget = regTaget;
             es.action = action;
             // Duplicates are not checked, so adding the same owner and action twice makes it fire
@@ -43,8 +43,7 @@ namespace EVVANOR
         }
         public static void AddEvent(object regTaget, EventCenterName Name, System.Action<object> action)
         {
-            string type = Name.ToString();
-            AddEvent(regTaget, type, action);
+            AddEvent(regTaget, Name.ToString(), action);
 
         }
 
@@ -57,7 +56,7 @@ namespace EVVANOR
         {
 
             string type = Name;
-            EventStruct @es;
+            EventStruct es;
             es.regTaget = regTaget;
             es.action = action;
 
@@ -77,8 +76,7 @@ namespace EVVANOR
         }
         public static void SetEvent(object regTaget, EventCenterName Name, System.Action<object> action)
         {
-            string type = Name.ToString();
-            SetEvent(regTaget, type, action);
+            SetEvent(regTaget, Name.ToString(), action);
 
         }
 

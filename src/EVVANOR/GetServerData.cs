@@ -81,17 +81,16 @@ namespace EVVANOR
             }
         }
 
-        private static bool GetTime(string url)
+        private static bool GetTime(string ntpServer)
         {
             bool isOkGetTime = false;
             try
             {
-                string ntpServer1 = url;
                 var ntpData = new byte[48];
                 // The first byte sets leap indicator 0, version 3 and client mode 3; the rest of
                 // the 48-byte request is zero.
                 ntpData[0] = 0x1B;
-                var addresses = Dns.GetHostEntry(ntpServer1).AddressList;
+                var addresses = Dns.GetHostEntry(ntpServer).AddressList;
                 var ipEndPoint = new IPEndPoint(addresses[0], 123);
                 using var socket = new Socket(ipEndPoint.AddressFamily, SocketType.Dgram, ProtocolType.Udp);
                 // Without this timeout, Receive could block the worker thread forever.
@@ -111,16 +110,16 @@ namespace EVVANOR
                 var milliseconds = (intPart * 1000) + ((fractPart * 1000) / 0x100000000L);
                 var networkDateTime = (new DateTime(1900, 1, 1, 0, 0, 0, DateTimeKind.Utc)).AddMilliseconds((long)milliseconds);
 
-                var dd = networkDateTime.ToLocalTime();
+                var localTime = networkDateTime.ToLocalTime();
                 // Both sides are converted to local time, so the difference is plain Unix seconds.
                 // It fits in int only until 2038.
                 var time1970 = new DateTime(1970, 1, 1, 0, 0, 0).ToLocalTime();
 
-                int atime = Convert.ToInt32((dd - time1970).TotalSeconds);
+                int atime = Convert.ToInt32((localTime - time1970).TotalSeconds);
 
 
                 NTPServerTime = atime;
-                Debug.Log(ntpServer1 + "-----已获取服务器时间:------" + atime + "   [" + Tools.GetDateTime(atime).ToString("yyyy-MM-dd HH:mm:ss") + "]");
+                Debug.Log(ntpServer + "-----已获取服务器时间:------" + atime + "   [" + Tools.GetDateTime(atime).ToString("yyyy-MM-dd HH:mm:ss") + "]");
                 isOkGetTime = true;
                 IsGetServerTime = true;
             }

@@ -108,8 +108,7 @@ namespace EVVANOR
         /// <returns></returns>
         public static int GetAfterTime(int hour = 1)
         {
-            int afterTime = GetNowTimeStamp() + 3600 * hour;
-            return afterTime;
+            return GetNowTimeStamp() + 3600 * hour;
         }
 
         /// <summary>
@@ -119,8 +118,8 @@ namespace EVVANOR
         /// <returns></returns>
         public static int GetTimeStamp(DateTime dt)
         {
-            DateTime dt1 = new DateTime(1970, 1, 1, 0, 0, 0).ToLocalTime();
-            TimeSpan timeSpan = dt - dt1;
+            DateTime epoch = new DateTime(1970, 1, 1, 0, 0, 0).ToLocalTime();
+            TimeSpan timeSpan = dt - epoch;
             return Convert.ToInt32(timeSpan.TotalSeconds);
         }
 
@@ -132,7 +131,7 @@ namespace EVVANOR
         public static DateTime GetDateTime(long timeStamp)
         {
             DateTime dt = new DateTime(1970, 1, 1, 0, 0, 0).ToLocalTime();
-            long lTime = timeStamp * 10000000;
+            long lTime = timeStamp * TimeSpan.TicksPerSecond;
             TimeSpan toNow = new TimeSpan(lTime);
             return dt.Add(toNow);
         }
@@ -279,14 +278,14 @@ namespace EVVANOR
         /// <returns></returns>
         public static T[] RandomSort<T>(T[] array)
         {
-            int cout = array.Length;
+            int count = array.Length;
             System.Random rd = new System.Random();
             List<int> IndexList = new List<int>();
-            T[] tempArray = new T[cout];
+            T[] tempArray = new T[count];
             int i = 0;
-            while(IndexList.Count < cout)
+            while(IndexList.Count < count)
             {
-                int index = rd.Next(0, cout);
+                int index = rd.Next(0, count);
                 if (!IndexList.Contains(index)){
                     IndexList.Add(index);
                     tempArray[i] = array[index];
@@ -597,17 +596,15 @@ namespace EVVANOR
         /// <param name="sOneBtn">按键1</param>
         public static void ShowNativeAlert(string sTitle, string sMsg, string sOneBtn, string sTwoBtn = "", System.Action btnOneCall = null, System.Action btnTwoCall = null)
         {
-            System.Action btnOne = btnOneCall;
-            System.Action btnTwe = btnTwoCall;
             EVVANORApp.Instance.OnAlertCallBack = (btnID) =>
             {
                 if (btnID == "1")
                 {
-                    btnOne?.Invoke();
+                    btnOneCall?.Invoke();
                 }
                 else if(btnID=="2")
                 {
-                    btnTwe?.Invoke();
+                    btnTwoCall?.Invoke();
                 }
             };
             AndroidJavaClassMgr.Instance.ShowAlert(sTitle, sMsg, sOneBtn, sTwoBtn);
