@@ -5,8 +5,8 @@ using UnityEngine;
 
 
 /// <summary>
-/// The static constructor creates a persistent object named AiBeiIAP; the instance methods are not
-/// called from any shown code.
+/// The static constructor creates a persistent object named AiBeiIAP; the pay SDK reports its results to
+/// onPayResultSuccess/onPayResultFail on it through UnitySendMessage.
 /// </summary>
 public class AiBei_IAP : MonoBehaviour
 {

@@ -6,7 +6,7 @@ using UnityEngine;
 public class PanelBase : MonoBehaviour {
 
     /// <summary>
-    /// Two flags for each panel, index 0 and 1, with no use shown here.
+    /// [0]: the panel opens behind a fade to black; [1]: it closes behind one.
     /// </summary>
     public bool[] m_IsDrakOpenClose = new bool[2];
     #region 設置介面

@@ -92,8 +92,7 @@ public class Pop1MouseHole : PopBase
     }
 
     /// <summary>
-    /// Nothing shown here starts this coroutine; it would reveal the key five seconds after being
-    /// run.
+    /// Not started anywhere; it would reveal the key five seconds after being run.
     /// </summary>
     private IEnumerator WaitForMouse()
     {
