@@ -295,7 +295,7 @@ public class GoldTests
     public void APurchaseResultWithNoOneWaitingIsDeliveredAsAPendingOrder()
     {
         Play.Reset();
-        Play.Start.Btn_Restore(); // as written: restores nothing
+        Play.Start.Btn_Restore(); // restores nothing
         Play.Run();
         Assert.Equal(5, GameDataManager.Gold);
         Assert.DoesNotContain("[NorvarioIAP]", Play.Log);

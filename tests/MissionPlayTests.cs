@@ -519,23 +519,23 @@ public class MissionPlayTests
         ReadChat();
         mission.Btn_Next();
         var anim = Play.Window<Window_Anim>(WindowName.Window_Anim);
-        float clip = anim.GetComponentInChildren<Animator>().clip.length;
-        Play.Run(clip - 0.1f);
+        float clipLength = anim.GetComponentInChildren<Animator>().clip.length;
+        Play.Run(clipLength - 0.1f);
         Assert.True(Now is Mission4 && Shown(anim) && !Shown(Play.Common));
         Play.Run(1);
         Assert.IsType<Mission3>(Now);
-        Play.Run(clip + 0.1f);
+        Play.Run(clipLength + 0.1f);
         Assert.True(Shown(Play.Common) && anim.transform.childCount == 0);
         Assert.Equal("We have come this far.|Let's keep going!|", ReadChat());
 
         Mission5 ending = Play.StartMission<Mission5>(4);
-        Play.Run(clip + 0.1f);
+        Play.Run(clipLength + 0.1f);
         Assert.Equal("Is this the last place?|Let's find the way home.|", ReadChat());
         ending.Btn_Finish();
         ReadChat();
         ending.Btn_Finish();
         Assert.Equal("Anim5(Clone)", anim.GetComponentInChildren<AnimationEvent>().name);
-        Play.Run(clip + 0.1f);
+        Play.Run(clipLength + 0.1f);
         Assert.Equal("We made it out!|Let's go home.|", ReadChat());
         Play.Run();
         Assert.True(Now == null && Shown(Play.Start) && !Shown(anim) && UIRoot.Instance.m_LoadingBg.color.a == 0);

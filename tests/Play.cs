@@ -14,7 +14,7 @@ public static class Play
 
     static Play()
     {
-        Console.SetOut(new LogWriter(Console.Out));
+        Console.SetOut(new LogWriter());
     }
 
     /// <summary>Everything logged since the last Reset.</summary>
@@ -32,7 +32,7 @@ public static class Play
         Start.Btn_CloseMissionPanel();
         Start.Btn_DeleteInfos();
         GameDataManager.Gold = 5;
-        GameDataManager.Language = 2;
+        GameDataManager.Language = (int)LanaguageType.English;
         Run();
         lock (s_Log) s_Log.Clear();
     }
@@ -124,8 +124,6 @@ public static class Play
 
     sealed class LogWriter : TextWriter
     {
-        readonly TextWriter m_Inner;
-        public LogWriter(TextWriter inner) { m_Inner = inner; }
         public override Encoding Encoding { get { return Encoding.UTF8; } }
         public override void Write(char value) { lock (s_Log) s_Log.Append(value); }
         public override void Write(string value) { lock (s_Log) s_Log.Append(value); }

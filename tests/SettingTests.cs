@@ -19,7 +19,7 @@ public class SettingTests
     static void English()
     {
         Application.SetSystemLanguage(SystemLanguage.English);
-        GameDataManager.Language = 2;
+        GameDataManager.Language = (int)LanaguageType.English;
         LanguageManager.Instance.GetLanguageInfo();
     }
 
@@ -71,7 +71,7 @@ public class SettingTests
             GameDataManager.Language = 7;
             Play.Start.Btn_SettingClick();
             Play.Window<Window_Setting>(WindowName.Window_Setting).Btn_LanguageClick();
-            Assert.Equal(1, GameDataManager.Language);
+            Assert.Equal((int)LanaguageType.Chinese, GameDataManager.Language);
             Assert.Equal("第一章", Play.Start.m_MissionName.text);
         }
         finally { English(); }

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The start, and the rules of the window, mission and thread helpers the jobs rest on.</summary>
+/// <summary>The start, and the rules of the window, mission and thread helpers the game rests on.</summary>
 [Collection("Game")]
 public class StartTests
 {
